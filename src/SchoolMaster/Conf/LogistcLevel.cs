@@ -1,0 +1,34 @@
+using System.Collections;
+
+namespace SchoolMaster.Conf
+{
+    /// <summary>
+    /// One logistics level; bonuses are taken from the EffectObject columns.
+    /// </summary>
+    public class LogistcLevel : EffectObject{
+        public int id;
+        public int level;
+        public string name;
+        public int score;
+        public int keep_cost;
+        public int next_level;
+        public int next_cost;
+        public int next_days;
+        public int per_point;
+        public int colg_lmt;
+    	public LogistcLevel(Hashtable table) : base(table)
+    	{
+			DataParseTool.Parse(table, "id", out id, 0);
+			DataParseTool.Parse(table, "level", out level, 0);
+			DataParseTool.Parse(table, "name", out name, "");
+			DataParseTool.Parse(table, "score", out score, 0);
+			DataParseTool.Parse(table, "keep_cost", out keep_cost, 0);
+			DataParseTool.Parse(table, "next_level", out next_level, 0);
+			DataParseTool.Parse(table, "next_cost", out next_cost, 0);
+			DataParseTool.Parse(table, "next_days", out next_days, 0);
+			// per_point is an integer column and defaults to 0.
+			DataParseTool.Parse(table, "per_point", out per_point, 0);
+			DataParseTool.Parse(table, "colg_lmt", out colg_lmt, 0);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections;
+
+namespace SchoolMaster.Conf
+{
+    /// <summary>
+    /// The build settings of a stadium. A missing column reads as 0.
+    /// </summary>
+    public class StadiumItem : ItemObject{
+        public int have;
+        public int build_cost;
+        public int build_days;
+        public int init_level;
+    	public StadiumItem(Hashtable table) : base(table)
+    	{
+			DataParseTool.Parse(table, "have", out have, 0);
+			DataParseTool.Parse(table, "build_cost", out build_cost, 0);
+			DataParseTool.Parse(table, "build_days", out build_days, 0);
+			DataParseTool.Parse(table, "init_level", out init_level, 0);
+        }
+    }
+}
