@@ -340,7 +340,7 @@ public class AdminPanel : FormControl
     {
         int id = (int)btn.nData;
         var error = StageManager.Instance.School.LogistcMgr.DoBuild(id);
-        if (error == ConfigType.ErrorCode.CC_SUCCESS)
+        if (error == ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result1Desc")));
             // The list is rebuilt before the panel closes so the built facility drops out of the
@@ -363,7 +363,7 @@ public class AdminPanel : FormControl
         // CanUpgrade is checked first. Upgrade runs only on success; otherwise the error code is
         // shown and nothing changes.
         var error = StageManager.Instance.School.LogistcMgr.Datas[id].CanUpgrade();
-        if (error==ConfigType.ErrorCode.CC_SUCCESS)
+        if (error==ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.LogistcMgr.Datas[id].Upgrade();
             // Rebuilds all three tabs because an upgrade changes the level, upkeep and total

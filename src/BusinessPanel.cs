@@ -76,7 +76,7 @@ public class BusinessPanel : FormControl
         // Check expansion first; only on success is the confirmation with the cost shown,
         // otherwise the error code is reported.
         var code = StageManager.Instance.School.BusinessMgr.CanExpend();
-        if (code == ConfigType.ErrorCode.Success)
+        if (code == ConfigType.ErrorCode.正确)
         {
             long cost = StageManager.Instance.School.BusinessMgr.ExpendCost();
             string desc = string.Format(LanguageTool.Get(ConfManager.Instance.GetShowDesc("BuildDesc5")), DescribeTool.ValueAddUnit(cost));
@@ -108,7 +108,7 @@ public class BusinessPanel : FormControl
         int index = (int)nData.nData;
         var data = StageManager.Instance.School.BusinessMgr.GetData(index);
         var code = data.CanFind();
-        if (code != ConfigType.ErrorCode.Success)
+        if (code != ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(code.ToString());
             return;

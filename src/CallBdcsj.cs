@@ -1,5 +1,5 @@
 using ByteDance.Union;
-using PangleBase;
+using Bytedance.Mobile.Ads;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -148,7 +148,7 @@ public class CanteenPanel : FormControl
     }
 
     /// <summary>
-    /// Upgrades only when CanUpgrade returns ErrorCode.Default; otherwise the error is shown and
+    /// Upgrades only when CanUpgrade returns ErrorCode.正确; otherwise the error is shown and
     /// nothing changes.
     /// </summary>
     public void UpgradeClick(itemBtn btn)
@@ -156,7 +156,7 @@ public class CanteenPanel : FormControl
         var canteenIndex = (int)btn.nData;
         ConfigType.ErrorCode error = StageManager.Instance.School.CanteenMgr.Datas[canteenIndex].CanUpgrade();
 
-        if (error == ConfigType.ErrorCode.Default)
+        if (error == ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.CanteenMgr.Datas[canteenIndex].Upgrade();
             // Redraws the panel so the new level, costs and upgrading state appear.

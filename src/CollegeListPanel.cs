@@ -95,7 +95,7 @@ public class CollegeListPanel : FormControl
 
         //扣费开始建造  费用不足 停止建造 
         var error = StageManager.Instance.School.CollegeMgr.DoBuild(MapID, nn.collegeID);
-        if (error == ConfigType.ErrorCode.Default)
+        if (error == ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result1Desc")));
             Close();

@@ -525,7 +525,7 @@ public class CollegePanel : FormControl
         }
     }
     /// <summary>
-    /// nData holds the subject's dictionary key. Open runs only when CanOpen returns OK, and the
+    /// nData holds the subject's dictionary key. Open runs only when CanOpen returns 正确, and the
     /// list is then rebuilt to show the new state.
     /// </summary>
     public void Build(itemBtn btn)
@@ -534,7 +534,7 @@ public class CollegePanel : FormControl
 
         CollegeData data = StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID);
         ConfigType.ErrorCode code = data.SubjectMgr.Datas[key].CanOpen();
-        if (code == ConfigType.ErrorCode.OK)
+        if (code == ConfigType.ErrorCode.正确)
         {
             //校园数据开始开启，预约
             data.SubjectMgr.Datas[key].Open();
@@ -622,7 +622,7 @@ public class CollegePanel : FormControl
         CollegeData collegeData = StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID);
 
         ConfigType.ErrorCode code = collegeData.RecruitMgr.DoRecruit(kind);
-        if (code == ConfigType.ErrorCode.OK)
+        if (code == ConfigType.ErrorCode.正确)
         {  
             //弹窗显示窗口
 
@@ -761,7 +761,7 @@ public class CollegePanel : FormControl
         int id = (int)btn.nData;
 
         ConfigType.ErrorCode code = StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID).RecruitMgr.RecruitNpc(id);
-        if (code == ConfigType.ErrorCode.OK)
+        if (code == ConfigType.ErrorCode.正确)
         {
             // After a successful hire, the list is rebuilt, so the hired candidate no longer
             // appears.

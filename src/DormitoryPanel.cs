@@ -243,7 +243,7 @@ public class DormitoryPanel : FormControl
     }
 
     /// <summary>
-    /// A zero amount shows a tip and stops. Otherwise CanExpend must report SUCCESS before Expend
+    /// A zero amount shows a tip and stops. Otherwise CanExpend must report 正确 before Expend
     /// runs.
     /// </summary>
     public void ExtendClick(itemBtn btn)
@@ -255,7 +255,7 @@ public class DormitoryPanel : FormControl
             return;
         }
         ConfigType.ErrorCode state = StageManager.Instance.School.DormtryMgr.Datas[nExtendData.id].CanExpend(currValue);
-        if (state==ConfigType.ErrorCode.SUCCESS)
+        if (state==ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.DormtryMgr.Datas[nExtendData.id].Expend(currValue);
             // The list is redrawn before closing, because closing clears nExtendData.
@@ -279,7 +279,7 @@ public class DormitoryPanel : FormControl
         // nData holds the dormitory key bound by InitUI, not the level.
         int nID = (int)btn.nData;
         ConfigType.ErrorCode state= StageManager.Instance.School.DormtryMgr.Datas[nID].CanUpgrade();
-        if (state==ConfigType.ErrorCode.SUCCESS)
+        if (state==ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.DormtryMgr.Datas[nID].Upgrade();
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result3Desc")));

@@ -191,7 +191,7 @@ public class FacilitiesPanel : MonoBehaviour
 
 
         //反馈
-        if (err == ConfigType.ErrorCode.SUCC)
+        if (err == ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result1Desc")));
             // The picker is rebuilt before it closes, so the next time it opens the new facility
@@ -220,7 +220,7 @@ public class FacilitiesPanel : MonoBehaviour
         // CanUpgrade is checked first so costs and limits are validated before Upgrade changes any
         // state.
         var err = StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID).CbuildMgr.GetData(nData).CanUpgrade();
-        if (err == ConfigType.ErrorCode.SUCC)
+        if (err == ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID).CbuildMgr.GetData(nData).Upgrade();
             InitUI(dicSchoolID);

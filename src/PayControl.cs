@@ -2,11 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Receives the product id that was paid for and the result of that payment.
-/// </summary>
-public delegate void PayCallback(int id , PayResult result);
-
-/// <summary>
 /// Base class for payment backends. _data_dict is created only by Init, so a subclass must call
 /// Init before IsPay or GetData is used.
 /// </summary>

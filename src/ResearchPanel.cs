@@ -453,7 +453,7 @@ public class ResearchPanel : FormControl {
 
             ConfigType.ErrorCode err = mgr.Start(projectID, xzID, projectFunds);
 
-            if (err == ConfigType.ErrorCode.EC_OK) {
+            if (err == ConfigType.ErrorCode.正确) {
                 if (projectFunds>0) {
                     // The amount is appended to the desc key before the translation lookup, unlike
                     // elsewhere where it is appended after.
@@ -476,7 +476,7 @@ public class ResearchPanel : FormControl {
             // 自导
             ConfigType.ErrorCode err = mgr.Start(projectID, xzID, 0);
 
-            if (err == ConfigType.ErrorCode.EC_OK) {
+            if (err == ConfigType.ErrorCode.正确) {
                 PanelAnima.nInstace.ShowText1(
                     LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result3Desc"))
                 );
@@ -496,7 +496,7 @@ public class ResearchPanel : FormControl {
             // pause.
             ConfigType.ErrorCode err = nData.Conti(xzID);
 
-            if (err == ConfigType.ErrorCode.EC_OK) {
+            if (err == ConfigType.ErrorCode.正确) {
                 PanelAnima.nInstace.ShowText1(
                     LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result3Desc"))
                 );

@@ -157,15 +157,15 @@ public class ServicePanel : FormControl
     }
 
     /// <summary>
-    /// Upgrades only when CanUpgrade reports kNone. The list is then redrawn so the level, cost and
+    /// Upgrades only when CanUpgrade reports 正确. The list is then redrawn so the level, cost and
     /// state reflect the change.
     /// </summary>
-    public void UpgradeClick(SchoolMaster.itemBtn btn)
+    public void UpgradeClick(itemBtn btn)
     {
         int ident = (int)btn.nData;
 
         var result = StageManager.Instance.School.ServiceMgr.Datas[ident].CanUpgrade();
-        if (result==ConfigType.ErrorCode.kNone)
+        if (result==ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.ServiceMgr.Datas[ident].Upgrade();
             InitUI();
@@ -233,12 +233,12 @@ public class ServicePanel : FormControl
     /// On a successful DoBuild the main list is refreshed before the build panel closes, so the new
     /// entry appears in its Build state.
     /// </summary>
-    public void ClickCreat(SchoolMaster.itemBtn btn)
+    public void ClickCreat(itemBtn btn)
     {
         int ident = (int)btn.nData;
 
         var result =StageManager.Instance.School.ServiceMgr.DoBuild(ident) ;
-        if (result==ConfigType.ErrorCode.kNone)
+        if (result==ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result1Desc")));
          

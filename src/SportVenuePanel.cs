@@ -199,12 +199,12 @@ public class SportVenuePanel : FormControl
     /// After a successful build the build list is redrawn before it is hidden, and the main list is
     /// refreshed to show the new venue.
     /// </summary>
-    public void ClickCreat(SchoolMaster.itemBtn btn)
+    public void ClickCreat(itemBtn btn)
     {
         int ident = (int)btn.nData;
 
         var result = StageManager.Instance.School.StadiumMgr.DoBuild(ident);
-        if (result == ConfigType.ErrorCode.kNone)
+        if (result == ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result1Desc")));
             CreatBtn();
@@ -218,12 +218,12 @@ public class SportVenuePanel : FormControl
     }
 
 
-    public void UpgradeClick(SchoolMaster.itemBtn btn)
+    public void UpgradeClick(itemBtn btn)
     {
         int ident = (int)btn.nData;
 
         var result = StageManager.Instance.School.StadiumMgr.Datas[ident].CanUpgrade();
-        if (result == ConfigType.ErrorCode.kNone)
+        if (result == ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.StadiumMgr.Datas[ident].Upgrade();
             InitUI();

@@ -112,7 +112,7 @@ public class TeacherXQPanel : FormControl
         {
             CollegeData data = StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID);
             ConfigType.ErrorCode result = data.TeacherMgr.FireStat(level, jcNumber);
-            if (result == ConfigType.ErrorCode.NULL)
+            if (result == ConfigType.ErrorCode.正确)
             {
                 // On success the whole roster is rebuilt so the counts and wages reflect the
                 // firing.
@@ -249,7 +249,7 @@ public class TeacherXQPanel : FormControl
     {
         int dicItem = (int)btn.nData;
         ConfigType.ErrorCode result = StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID).TeacherMgr.FireNpc(dicItem);
-        if (result == ConfigType.ErrorCode.NULL)
+        if (result == ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("Result3Desc")));
             // NpcXQClick ignores its button argument, so null is passed just to redraw the list

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SchoolMaster;
+using Conf = SchoolMaster.Conf;
 
 /// <summary>
 /// Singleton that opens and closes the management screens. Most Show* methods close the shared
@@ -68,7 +69,7 @@ public class UIManage : MonoBehaviour
     /// </summary>
     void InitPanel()
     {
-        var school = SchoolMaster.StageManager.Instance.School;
+        var school = StageManager.Instance.School;
         var building_state = school.Guide.Value;
         switch (building_state)
         {
@@ -82,7 +83,7 @@ public class UIManage : MonoBehaviour
                     // Waits two seconds before guide "1" starts. The wait blocks whatever thread
                     // runs this callback.
                     System.Threading.Thread.Sleep(2000);
-                    GuideControl.Instance.StartGuide("1");
+                    GuideControl.Instance.StartGuide("1", null);
                 });
                 break;
             case (int)SchoolMaster.Data.BuildingState.COLLEGE:

@@ -1,4 +1,6 @@
 using SchoolMaster;
+using Conf = SchoolMaster.Conf;
+using Data = SchoolMaster.Data;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -179,7 +181,7 @@ public class VenuePanel : FormControl
         // nData holds the library id as a boxed int, as set by InitBtn in InitUI.
         int lib_idt = (int)btn.nData;
         var result = StageManager.Instance.School.LibraryMgr.Datas[lib_idt].CanUpgrade();
-        if (result == ConfigType.ErrorCode.NONE)
+        if (result == ConfigType.ErrorCode.正确)
         {
             StageManager.Instance.School.LibraryMgr.Datas[lib_idt].Upgrade();
             InitUI();
@@ -220,7 +222,7 @@ public class VenuePanel : FormControl
     {
         int lib_id = (int)btn.nData;
         var result = StageManager.Instance.School.LibraryMgr.DoBuild(lib_id);
-        if (result == ConfigType.ErrorCode.NONE)
+        if (result == ConfigType.ErrorCode.正确)
         {
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(Conf.ConfManager.Instance.GetShowDesc("Result1Desc")));
             // Rebuilds the candidate list and the library list before the build panel closes.

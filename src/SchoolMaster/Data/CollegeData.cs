@@ -141,11 +141,11 @@ namespace SchoolMaster.Data
             EffectType etype = (EffectType)type;
             switch (etype)
             {
-                case EffectType.StudyStress:
-                case EffectType.StudyPower:
-                case EffectType.StudyInterest:
-                case EffectType.StudyQuality:
-                case EffectType.StudyImpact:
+                case EffectType.StudentPress:
+                case EffectType.StudentPower:
+                case EffectType.StudentFeel:
+                case EffectType.StudentQualt:
+                case EffectType.StudentStudy:
                     if (limit > 0)
                     {
                         StudentData sdata;

@@ -60,15 +60,15 @@ namespace SchoolMaster.Data
 		{
 			switch(type)
 			{
-			case Value1_IDType.学院等级:
-			case Value1_IDType.学生人数:
-			case Value1_IDType.教师人数:
-			case Value1_IDType.学生年级:
-			case Value1_IDType.学生级别:
-			case Value1_IDType.学生规模:
-			case Value1_IDType.教师级别:
-			case Value1_IDType.当前学生人数:
-			case Value1_IDType.当前教师人数:
+			case Value1_IDType.声望:
+			case Value1_IDType.名声:
+			case Value1_IDType.学生看法:
+			case Value1_IDType.学生学习:
+			case Value1_IDType.学生素质:
+			case Value1_IDType.学生压力:
+			case Value1_IDType.学生动力:
+			case Value1_IDType.教师看法:
+			case Value1_IDType.教师学习:
 				// These effect types apply the same operation to every college at once.
 				foreach(CollegeData college in datas.Values)
 				{
@@ -104,9 +104,9 @@ namespace SchoolMaster.Data
 					}
 				}
 				return count;
-			case CondType.学生级别:
-			case CondType.学生规模:
-			case CondType.教师级别:
+			case CondType.累计升学:
+			case CondType.累计毕业:
+			case CondType.学院教师:
 				int result = 0;
 				// These conditions are summed across colleges, so the caller compares a
 				// school-wide total.

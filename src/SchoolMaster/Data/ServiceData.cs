@@ -125,8 +125,8 @@ namespace SchoolMaster.Data
                 var type = (Conf.CooperaType)item.coopera;
                 switch (type)
                 {
-                    case Conf.CooperaType.实力点:
-                    case Conf.CooperaType.亲密度:
+                    case Conf.CooperaType.Univsch:
+                    case Conf.CooperaType.Company:
                         return root.CooperaMgr.CountEffect(item.coopera);
                 }
                 // Cooperation types other than the two listed give a neutral multiplier.

@@ -1,0 +1,196 @@
+// Stand-in for the screen and touch of the host: the player's commands, one a line (wait, click,
+// send, set, show, quit), run on the stand-in engine. Tests call Run or Execute directly.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Commands
+    {
+        /// <summary>Runs every line until `quit`, the end of input or Application.Quit.</summary>
+        public static void Run(TextReader input, TextWriter output, TextWriter error = null)
+        {
+            string line;
+            while (!Engine.Quitting && (line = input.ReadLine()) != null)
+            {
+                if (!Execute(line, output, error)) { break; }
+            }
+        }
+
+        /// <summary>Runs one command line; false on `quit`. Mistakes print a line to error (stderr).</summary>
+        public static bool Execute(string line, TextWriter output, TextWriter error = null)
+        {
+            error = error ?? Console.Error;
+            string text = line.Trim();
+            if (text.Length == 0 || text.StartsWith("#")) { return true; }
+            string[] words = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            string verb = words[0];
+            try
+            {
+                switch (verb)
+                {
+                    case "quit":
+                        return false;
+                    case "wait":
+                        float seconds;
+                        if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        {
+                            error.WriteLine("usage: wait SECONDS");
+                            break;
+                        }
+                        Engine.Run(seconds);
+                        break;
+                    case "show":
+                        Show(words.Length > 1 ? Rest(text, 1) : null, output, error);
+                        break;
+                    case "click":
+                        if (words.Length < 2) { error.WriteLine("usage: click PATH"); break; }
+                        Click(Rest(text, 1), error);
+                        break;
+                    case "set":
+                        if (words.Length < 3) { error.WriteLine("usage: set PATH VALUE"); break; }
+                        Set(words[1], Rest(text, 2), error);
+                        break;
+                    case "send":
+                        if (words.Length < 3) { error.WriteLine("usage: send PATH METHOD [ARG...]"); break; }
+                        var args = new string[words.Length - 3];
+                        Array.Copy(words, 3, args, 0, args.Length);
+                        Send(words[1], words[2], args, error);
+                        break;
+                    default:
+                        error.WriteLine("unknown command: " + verb);
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                // what a handler threw: printed as the console would show it
+                Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+            }
+            return true;
+        }
+
+        /// <summary>The text after the first n words.</summary>
+        static string Rest(string text, int n)
+        {
+            string rest = text;
+            for (int i = 0; i < n; i++)
+            {
+                rest = rest.TrimStart();
+                int space = rest.IndexOfAny(new[] { ' ', '\t' });
+                rest = space < 0 ? string.Empty : rest.Substring(space);
+            }
+            return rest.Trim();
+        }
+
+        static GameObject Find(string path, TextWriter error)
+        {
+            Transform t = Engine.Resolve(path);
+            if (t == null) { error.WriteLine("no object at " + path); }
+            return t == null ? null : t.gameObject;
+        }
+
+        static T Component<T>(GameObject go) where T : Component
+        {
+            T[] found = go.GetComponents<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
+        /// <summary>Prints each active Text under the path (everything when none) as `path: text`.</summary>
+        public static void Show(string path, TextWriter output, TextWriter error = null)
+        {
+            var roots = new List<GameObject>();
+            if (string.IsNullOrEmpty(path)) { roots.AddRange(Engine.RootObjects()); }
+            else
+            {
+                GameObject go = Find(path, error ?? Console.Error);
+                if (go == null) { return; }
+                roots.Add(go);
+            }
+            foreach (GameObject root in roots)
+            {
+                foreach (Text t in root.GetComponentsInChildren<Text>(false))
+                {
+                    if (!t.enabled) { continue; }
+                    output.WriteLine(Engine.PathOf(t.transform) + ": " + t.text.Replace("\r", "").Replace("\n", "\\n"));
+                }
+            }
+        }
+
+        static void Click(string path, TextWriter error)
+        {
+            GameObject go = Find(path, error);
+            if (go == null) { return; }
+            if (!go.activeInHierarchy)
+            {
+                error.WriteLine(path + " is not active");
+                return;
+            }
+            Button button = Component<Button>(go);
+            Toggle toggle = Component<Toggle>(go);
+            if (button != null)
+            {
+                if (!button.interactable || !button.enabled) { error.WriteLine(path + " is not interactable"); return; }
+                button.onClick.Invoke();
+            }
+            else if (toggle != null)
+            {
+                if (!toggle.interactable || !toggle.enabled) { error.WriteLine(path + " is not interactable"); return; }
+                toggle.isOn = !toggle.isOn;
+            }
+            else { error.WriteLine("no Button or Toggle at " + path); }
+        }
+
+        static void Set(string path, string value, TextWriter error)
+        {
+            GameObject go = Find(path, error);
+            if (go == null) { return; }
+            InputField input = Component<InputField>(go);
+            Slider slider = Component<Slider>(go);
+            Dropdown dropdown = Component<Dropdown>(go);
+            Toggle toggle = Component<Toggle>(go);
+            if (input != null)
+            {
+                input.text = value;
+                input.onEndEdit.Invoke(input.text);
+            }
+            else if (slider != null) { slider.value = float.Parse(value, CultureInfo.InvariantCulture); }
+            else if (dropdown != null) { dropdown.value = int.Parse(value, CultureInfo.InvariantCulture); }
+            else if (toggle != null) { toggle.isOn = bool.Parse(value); }
+            else { error.WriteLine("no InputField, Slider, Dropdown or Toggle at " + path); }
+        }
+
+        /// <summary>Calls METHOD on the object's components, the overload with as many parameters as ARGs.</summary>
+        static void Send(string path, string method, string[] args, TextWriter error)
+        {
+            GameObject go = Find(path, error);
+            if (go == null) { return; }
+            int called = 0;
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = Engine.FindMethod(mb.GetType(), method, args.Length);
+                if (m == null) { continue; }
+                ParameterInfo[] ps = m.GetParameters();
+                var values = new object[args.Length];
+                for (int i = 0; i < args.Length; i++) { values[i] = Convert(args[i], ps[i].ParameterType); }
+                called++;
+                m.Invoke(mb, values);
+            }
+            if (called == 0) { error.WriteLine("no method " + method + " with " + args.Length + " parameter(s) at " + path); }
+        }
+
+        static object Convert(string arg, Type type)
+        {
+            if (type == typeof(bool)) { return bool.Parse(arg); }
+            if (type == typeof(int)) { return int.Parse(arg, CultureInfo.InvariantCulture); }
+            if (type == typeof(float)) { return float.Parse(arg, CultureInfo.InvariantCulture); }
+            if (type.IsEnum) { return Enum.Parse(type, arg); }
+            return arg;
+        }
+    }
+}
