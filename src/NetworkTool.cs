@@ -31,7 +31,8 @@ public static class NetworkTool
             bool ok = request.result == UnityWebRequest.Result.Success;
             if (!ok)
             {
-                Debug.LogError("GET " + url + " failed: " + request.error);
+                // 离线是正常路径 (调用方自己提示), 同 CallServer 只记日志
+                Debug.Log("GET " + url + " failed: " + request.error);
             }
             if (callback != null)
             {
