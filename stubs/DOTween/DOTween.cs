@@ -8,97 +8,61 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, OutBack }
+    public enum Ease { Linear }
 
     public abstract class Tween
     {
         public TweenCallback onComplete;
         internal object Id;
-        internal Ease Ease = Ease.OutQuad;
         internal float Duration;
         internal float Elapsed;
-        internal bool Killed;
-
-        /// <summary>Moves the tween to the fraction (0..1) of its way.</summary>
-        internal abstract void Apply(float fraction);
-        internal abstract bool TargetGone { get; }
     }
 
-    public abstract class Tweener : Tween
+    public class Tweener : Tween
     {
-    }
-
-    sealed class ScaleTween : Tweener
-    {
-        public Transform Target;
-        public Vector3 From;
-        public Vector3 To;
-
-        internal override bool TargetGone { get { return Target == null; } }
-
-        internal override void Apply(float f)
-        {
-            if (f <= 0f) { From = Target.localScale; }
-            Target.localScale = From + (To - From) * f;
-        }
+        internal Transform Target;
+        internal Vector3 From;
+        internal Vector3 To;
     }
 
     public static class DOTween
     {
-        static readonly List<Tween> _tweens = new List<Tween>();
+        static readonly List<Tweener> _tweens = new List<Tweener>();
 
-        /// <summary>Kills the tweens with the id (without completing them); returns how many.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        /// <summary>Kills the tweens with the id, without completing them; returns how many.</summary>
+        public static int Kill(object targetOrId)
         {
-            int count = 0;
-            foreach (Tween t in _tweens.ToArray())
-            {
-                if (t.Killed || !Equals(t.Id, targetOrId)) { continue; }
-                if (complete) { Finish(t); }
-                else
-                {
-                    t.Killed = true;
-                    _tweens.Remove(t);
-                }
-                count++;
-            }
-            return count;
+            return _tweens.RemoveAll(t => Equals(t.Id, targetOrId));
         }
 
-        internal static T Add<T>(T tween) where T : Tween
+        internal static Tweener Add(Tweener tween)
         {
             _tweens.Add(tween);
             return tween;
         }
 
-        /// <summary>Called by the engine once a frame with its time step.</summary>
+        /// <summary>Called by the engine once a frame with its time step; a tween starts from where its target is on its first frame.</summary>
         internal static void Step(float dt)
         {
-            foreach (Tween t in _tweens.ToArray())
+            foreach (Tweener t in _tweens.ToArray())
             {
-                if (t.Killed) { continue; }
-                if (t.TargetGone)
+                if (!_tweens.Contains(t)) { continue; }
+                if (t.Target == null)
                 {
-                    t.Killed = true;
                     _tweens.Remove(t);
                     continue;
                 }
-                if (t.Elapsed == 0f) { t.Apply(0f); }
+                if (t.Elapsed == 0f) { t.From = t.Target.localScale; }
                 t.Elapsed += dt;
-                if (t.Elapsed >= t.Duration - 1e-5f) { Finish(t); }
-                else { t.Apply(t.Elapsed / t.Duration); }
+                float f = Math.Min(1f, t.Elapsed / t.Duration);
+                t.Target.localScale = t.From + (t.To - t.From) * f;
+                if (f < 1f - 1e-5f) { continue; }
+                _tweens.Remove(t);
+                t.Target.localScale = t.To;
+                if (t.onComplete == null) { continue; }
+                try { t.onComplete(); }
+                catch (Exception e) { Debug.LogException(e); }
             }
-        }
-
-        static void Finish(Tween t)
-        {
-            t.Killed = true;
-            _tweens.Remove(t);
-            if (t.TargetGone) { return; }
-            t.Apply(1f);
-            if (t.onComplete == null) { return; }
-            try { t.onComplete(); }
-            catch (Exception e) { Debug.LogException(e); }
         }
 
         internal static void Clear() { _tweens.Clear(); }
@@ -108,7 +72,7 @@ namespace DG.Tweening
     {
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Add(new ScaleTween { Target = target, To = endValue, Duration = duration });
+            return DOTween.Add(new Tweener { Target = target, To = endValue, Duration = duration });
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -119,11 +83,7 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
-        {
-            t.Ease = ease;
-            return t;
-        }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 
         public static T SetId<T>(this T t, object id) where T : Tween
         {

@@ -154,15 +154,12 @@ namespace Player
             Slider slider = Component<Slider>(go);
             Dropdown dropdown = Component<Dropdown>(go);
             Toggle toggle = Component<Toggle>(go);
-            if (input != null)
-            {
-                input.text = value;
-                input.onEndEdit.Invoke(input.text);
-            }
-            else if (slider != null) { slider.value = float.Parse(value, CultureInfo.InvariantCulture); }
-            else if (dropdown != null) { dropdown.value = int.Parse(value, CultureInfo.InvariantCulture); }
-            else if (toggle != null) { toggle.isOn = bool.Parse(value); }
-            else { error.WriteLine("no InputField, Slider, Dropdown or Toggle at " + path); }
+            object v;
+            if (input != null) { input.text = value; }
+            else if (slider != null && Convert(value, typeof(float), out v, error)) { slider.value = (float)v; }
+            else if (dropdown != null && Convert(value, typeof(int), out v, error)) { dropdown.value = (int)v; }
+            else if (toggle != null && Convert(value, typeof(bool), out v, error)) { toggle.isOn = (bool)v; }
+            else if (slider == null && dropdown == null && toggle == null) { error.WriteLine("no InputField, Slider, Dropdown or Toggle at " + path); }
         }
 
         /// <summary>Calls METHOD on the object's components, the overload with as many parameters as ARGs.</summary>
@@ -177,20 +174,33 @@ namespace Player
                 if (m == null) { continue; }
                 ParameterInfo[] ps = m.GetParameters();
                 var values = new object[args.Length];
-                for (int i = 0; i < args.Length; i++) { values[i] = Convert(args[i], ps[i].ParameterType); }
+                for (int i = 0; i < args.Length; i++)
+                {
+                    if (!Convert(args[i], ps[i].ParameterType, out values[i], error)) { return; }
+                }
                 called++;
                 m.Invoke(mb, values);
             }
             if (called == 0) { error.WriteLine("no method " + method + " with " + args.Length + " parameter(s) at " + path); }
         }
 
-        static object Convert(string arg, Type type)
+        /// <summary>The argument as a bool, int, float, enum member or string; a bad one prints an error line.</summary>
+        static bool Convert(string arg, Type type, out object value, TextWriter error)
         {
-            if (type == typeof(bool)) { return bool.Parse(arg); }
-            if (type == typeof(int)) { return int.Parse(arg, CultureInfo.InvariantCulture); }
-            if (type == typeof(float)) { return float.Parse(arg, CultureInfo.InvariantCulture); }
-            if (type.IsEnum) { return Enum.Parse(type, arg); }
-            return arg;
+            value = arg;
+            bool b;
+            int i;
+            float f;
+            if (type == typeof(bool) && bool.TryParse(arg, out b)) { value = b; }
+            else if (type == typeof(int) && int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) { value = i; }
+            else if (type == typeof(float) && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) { value = f; }
+            else if (type.IsEnum && Enum.IsDefined(type, arg)) { value = Enum.Parse(type, arg); }
+            else if (type != typeof(string))
+            {
+                error.WriteLine("not a " + type.Name + ": " + arg);
+                return false;
+            }
+            return true;
         }
     }
 }

@@ -4,49 +4,25 @@ using System;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-
     public interface ILogger
     {
-        bool logEnabled { get; set; }
         void Log(string tag, object message);
-    }
-
-    public class Logger : ILogger
-    {
-        public bool logEnabled { get; set; }
-
-        public void Log(string tag, object message)
-        {
-            if (logEnabled) { Console.Out.WriteLine(tag + ": " + message); }
-        }
     }
 
     public static class Debug
     {
-        static readonly Logger _logger = new Logger { logEnabled = true };
-        public static ILogger unityLogger { get { return _logger; } }
-
-        public static void Log(object message)
+        sealed class Logger : ILogger
         {
-            if (_logger.logEnabled) { Console.Out.WriteLine(message); }
+            public void Log(string tag, object message) { Console.Out.WriteLine(tag + ": " + message); }
         }
 
+        public static ILogger unityLogger { get; } = new Logger();
 
-        public static void LogWarning(object message)
-        {
-            if (_logger.logEnabled) { Console.Out.WriteLine(message); }
-        }
+        public static void Log(object message) { Console.Out.WriteLine(message); }
+        public static void LogWarning(object message) { Console.Out.WriteLine(message); }
+        public static void LogError(object message) { Console.Error.WriteLine(message); }
 
-        public static void LogError(object message)
-        {
-            if (_logger.logEnabled) { Console.Error.WriteLine(message); }
-        }
-
-
-        public static void LogException(Exception e)
-        {
-            Console.Error.WriteLine(e.ToString());
-        }
+        /// <summary>The exception with its stack trace.</summary>
+        public static void LogException(Exception e) { Console.Error.WriteLine(e.ToString()); }
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
             public MonoBehaviour Target;
             public string Method;
             public double Due;
-            public float Rate;
         }
 
         static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>();
@@ -26,15 +25,15 @@ namespace UnityEngine
         static readonly List<Component> _all = new List<Component>();
         static readonly List<Coroutine> _routines = new List<Coroutine>();
         static readonly List<Invocation> _invokes = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, double>> _doomed = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> _doomed = new List<Object>();
         static readonly List<MonoBehaviour> _pending = new List<MonoBehaviour>();
         static readonly Dictionary<Type, FieldInfo[]> _fields = new Dictionary<Type, FieldInfo[]>();
-        static readonly Dictionary<string, MethodInfo> _messages = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
         static int _loading;
         static string _next_scene;
         static AsyncOperation _next_op;
 
-        /// <summary>Frames run so far (Time.frameCount).</summary>
+        /// <summary>Frames run so far.</summary>
         public static int FrameCount { get; private set; }
 
         /// <summary>Simulated seconds since the start (Time.time).</summary>
@@ -89,14 +88,13 @@ namespace UnityEngine
         {
             FrameCount++;
             Now = FrameCount * (double)FrameTime;
-            WakePending();
             Component[] all = _all.ToArray();
             foreach (Component c in all)
             {
                 if (c is MonoBehaviour mb && mb._live && !mb._started && !mb._destroyed)
                 {
                     mb._started = true;
-                    if (Call(mb, "Start") is IEnumerator routine) { StartRoutine(mb, routine, "Start"); }
+                    if (Call(mb, "Start") is IEnumerator routine) { StartRoutine(mb, routine); }
                 }
             }
             Message(all, "Update");
@@ -105,7 +103,8 @@ namespace UnityEngine
             Message(all, "LateUpdate");
             RunInvokes();
             DG.Tweening.DOTween.Step(FrameTime);
-            RunDestroys();
+            foreach (Object o in _doomed.ToArray()) { DestroyNow(o); }
+            _doomed.Clear();
             if (_next_scene != null)
             {
                 string name = _next_scene;
@@ -116,7 +115,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets every object, routine, invoke, tween and scene builder (for tests).</summary>
+        /// <summary>Forgets every object, routine, invoke, tween, request and scene builder (for tests).</summary>
         public static void Reset()
         {
             foreach (Component c in _all) { c._destroyed = true; }
@@ -153,23 +152,16 @@ namespace UnityEngine
         internal static void RemoveRoot(GameObject go) { _roots.Remove(go); }
 
         /// <summary>
-        /// The object at PATH (names from a root joined by '/'; "name[i]" picks the i-th of
-        /// same-named siblings), or null.
+        /// The object at the path (names from a scene root joined by '/'; "name[i]" is the i-th
+        /// of same-named siblings counted from 0, as PathOf writes it), or null.
         /// </summary>
-        public static Transform Resolve(string path, bool create = false)
+        public static Transform Resolve(string path)
         {
-            string[] parts = path.Trim('/').Split('/');
             Transform t = null;
-            foreach (string part in parts)
+            foreach (string part in path.Trim('/').Split('/'))
             {
-                IList<Transform> siblings = t == null ? RootTransforms() : t._children;
-                Transform next = Pick(siblings, part);
-                if (next == null)
-                {
-                    if (!create || t == null) { return null; }
-                    next = MakeBlank(part, t);
-                }
-                t = next;
+                t = Pick(t == null ? RootTransforms() : t._children, part);
+                if (t == null) { return null; }
             }
             return t;
         }
@@ -181,7 +173,7 @@ namespace UnityEngine
             return list;
         }
 
-        static Transform Pick(IList<Transform> siblings, string part)
+        static Transform Pick(List<Transform> siblings, string part)
         {
             foreach (Transform t in siblings)
             {
@@ -206,9 +198,8 @@ namespace UnityEngine
             var parts = new List<string>();
             for (; t != null; t = t._parent)
             {
-                IList<Transform> siblings = t._parent == null ? RootTransforms() : t._parent._children;
                 int index = 0;
-                foreach (Transform s in siblings)
+                foreach (Transform s in t._parent == null ? RootTransforms() : t._parent._children)
                 {
                     if (s == t) { break; }
                     if (s.gameObject.name == t.gameObject.name) { index++; }
@@ -223,16 +214,14 @@ namespace UnityEngine
         {
             var go = new GameObject(name);
             go._blank = true;
-            go.transform.SetParent(parent, false);
+            go.transform.SetParent(parent);
             return go.transform;
         }
 
-        internal static IEnumerable<Component> FindAll(Type type)
+        /// <summary>The components of the type on active objects.</summary>
+        internal static List<Component> FindAll(Type type)
         {
-            foreach (Component c in _all.ToArray())
-            {
-                if (!c._destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy) { yield return c; }
-            }
+            return _all.FindAll(c => !c._destroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
         }
 
         internal static void KeepOnLoad(Object target)
@@ -249,20 +238,23 @@ namespace UnityEngine
 
         // ---- lifecycle ----
 
+        /// <summary>
+        /// A new component: woken at once when its object is active; while a scene or a clone is
+        /// being made it waits, so that every serialized field of the new objects is set first.
+        /// </summary>
         internal static void Attached(Component c)
         {
             _all.Add(c);
-            if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) { Wake(mb); }
+            var mb = c as MonoBehaviour;
+            if (mb == null) { return; }
+            if (_loading > 0) { _pending.Add(mb); }
+            else if (c.gameObject.activeInHierarchy) { Wake(mb); }
         }
 
-        /// <summary>Awake (first time) and OnEnable, as the object becomes active in the hierarchy.</summary>
+        /// <summary>Awake (the first time) and OnEnable, as the object is active in the hierarchy.</summary>
         static void Wake(MonoBehaviour mb)
         {
-            if (_loading > 0)
-            {
-                if (!_pending.Contains(mb)) { _pending.Add(mb); }
-                return;
-            }
+            if (_loading > 0) { return; }
             if (!mb._awoken)
             {
                 mb._awoken = true;
@@ -277,8 +269,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Wakes what was built while a scene (or a clone) was being made: every serialized
-        /// reference is set first, as in a loaded scene, then Awake and OnEnable run in order.
+        /// Wakes what was built while a scene (or a clone) was being made: the serialized fields
+        /// of all of it are set first, active or not, as in a loaded scene; then Awake and
+        /// OnEnable run in order on what is active.
         /// </summary>
         static void WakePending()
         {
@@ -321,7 +314,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    StopRoutines(mb, r => true);
+                    StopRoutines(mb, null);
                     if (mb._live)
                     {
                         mb._live = false;
@@ -353,9 +346,9 @@ namespace UnityEngine
         /// <summary>The instance method of the name with the parameter count, private ones and base classes' included.</summary>
         public static MethodInfo FindMethod(Type type, string name, int parameters)
         {
-            string key = type.FullName + ":" + name + ":" + parameters;
+            var key = (type, name, parameters);
             MethodInfo found;
-            if (_messages.TryGetValue(key, out found)) { return found; }
+            if (_methods.TryGetValue(key, out found)) { return found; }
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
@@ -368,11 +361,11 @@ namespace UnityEngine
                     }
                 }
             }
-            _messages[key] = found;
+            _methods[key] = found;
             return found;
         }
 
-        /// <summary>Calls a parameterless message; an exception is printed and swallowed, as Unity's console does.</summary>
+        /// <summary>Calls a parameterless message; an exception is printed and the loop goes on, as in Unity's console.</summary>
         static object Call(MonoBehaviour mb, string name)
         {
             MethodInfo m = FindMethod(mb.GetType(), name, 0);
@@ -390,43 +383,29 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>SendMessage on one component: true when it has the method.</summary>
-        internal static bool CallMessage(MonoBehaviour mb, string name, object value)
-        {
-            MethodInfo m = null;
-            if (value != null) { m = FindMethod(mb.GetType(), name, 1); }
-            if (m == null) { m = FindMethod(mb.GetType(), name, 0); }
-            if (m == null) { return false; }
-            m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { value } : null);
-            return true;
-        }
-
         // ---- coroutines ----
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
+        /// <summary>Runs the routine to its first yield at once; the frame loop resumes it.</summary>
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null)
-            {
-                Debug.LogError("Coroutine continue failure: routine is null");
-                return null;
-            }
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { Owner = owner, Root = routine, MethodName = name };
+            var co = new Coroutine { Owner = owner };
             co.Stack.Push(routine);
             _routines.Add(co);
             Resume(co);
             return co;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        /// <summary>Stops the owner's routine (all of them when null).</summary>
+        internal static void StopRoutines(MonoBehaviour owner, Coroutine routine)
         {
             foreach (Coroutine co in _routines)
             {
-                if (co.Owner == owner && match(co)) { co.Done = true; }
+                if (co.Owner == owner && (routine == null || co == routine)) { co.Done = true; }
             }
         }
 
@@ -481,30 +460,23 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            _invokes.Add(new Invocation { Target = target, Method = method, Due = Now + time, Rate = rate });
+            _invokes.Add(new Invocation { Target = target, Method = method, Due = Now + time });
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string method)
         {
-            _invokes.RemoveAll(i => i.Target == target && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return _invokes.Exists(i => i.Target == target && (method == null || i.Method == method));
+            _invokes.RemoveAll(i => i.Target == target && i.Method == method);
         }
 
         static void RunInvokes()
         {
             foreach (Invocation inv in _invokes.ToArray())
             {
-                if (!_invokes.Contains(inv)) { continue; }
-                if (inv.Target == null) { _invokes.Remove(inv); continue; }
-                if (Now < inv.Due - 1e-6) { continue; }
-                if (inv.Rate > 0f) { inv.Due += inv.Rate; }
-                else { _invokes.Remove(inv); }
+                if (!_invokes.Contains(inv) || Now < inv.Due - 1e-6) { continue; }
+                _invokes.Remove(inv);
+                if (inv.Target == null) { continue; }
                 if (FindMethod(inv.Target.GetType(), inv.Method, 0) == null)
                 {
                     Debug.LogError("Trying to Invoke method: " + inv.Target.GetType().Name + "." + inv.Method + " couldn't be called.");
@@ -516,27 +488,15 @@ namespace UnityEngine
 
         // ---- destroy ----
 
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
-            if (ReferenceEquals(obj, null)) { return; }
-            _doomed.Add(new KeyValuePair<Object, double>(obj, Now + delay));
+            if (!ReferenceEquals(obj, null)) { _doomed.Add(obj); }
         }
 
-        static void RunDestroys()
-        {
-            foreach (var kv in _doomed.ToArray())
-            {
-                if (Now >= kv.Value - 1e-6)
-                {
-                    _doomed.Remove(kv);
-                    DestroyNow(kv.Key);
-                }
-            }
-        }
-
+        /// <summary>OnDisable and OnDestroy, then the object (with its children) or component is gone.</summary>
         internal static void DestroyNow(Object obj)
         {
-            if (ReferenceEquals(obj, null) || obj._destroyed) { return; }
+            if (obj._destroyed) { return; }
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) { Disable(go); }
@@ -551,10 +511,9 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                var mb = c as MonoBehaviour;
-                if (mb != null)
+                if (c is MonoBehaviour mb)
                 {
-                    StopRoutines(mb, r => true);
+                    StopRoutines(mb, null);
                     if (mb._live)
                     {
                         mb._live = false;
@@ -576,7 +535,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    StopRoutines(mb, r => true);
+                    StopRoutines(mb, null);
                     if (mb._awoken) { Call(mb, "OnDestroy"); }
                 }
                 c._destroyed = true;
@@ -585,16 +544,19 @@ namespace UnityEngine
             go._destroyed = true;
         }
 
-        // ---- blank content: serialized reference fields ----
+        // ---- blank content: serialized fields ----
 
-        /// <summary>Serialized fields: public or [SerializeField], not static, readonly or [NonSerialized].</summary>
-        static FieldInfo[] SerializedFields(Type type, bool engine)
+        /// <summary>
+        /// Serialized fields: public or [SerializeField], not static, readonly or [NonSerialized]
+        /// (every such field of the engine's own components).
+        /// </summary>
+        static FieldInfo[] SerializedFields(Type type)
         {
             FieldInfo[] found;
             if (_fields.TryGetValue(type, out found)) { return found; }
+            bool engine = IsEngineType(type);
             var list = new List<FieldInfo>();
-            Type stop = engine ? typeof(Behaviour) : typeof(MonoBehaviour);
-            for (Type t = type; t != null && t != stop && t != typeof(Component); t = t.BaseType)
+            for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -609,31 +571,30 @@ namespace UnityEngine
 
         static bool IsEngineType(Type t) { return t.Assembly == typeof(Engine).Assembly; }
 
+        /// <summary>Whether the object carries a component of the game's own.</summary>
+        internal static bool HasScript(GameObject go)
+        {
+            return go._components.Exists(c => !c._destroyed && !IsEngineType(c.GetType()));
+        }
+
         /// <summary>
-        /// Fills the serialized reference fields still null when the component wakes. A GameObject
+        /// Fills the game's serialized fields still null when the component wakes. A GameObject
         /// or Transform gets the owner's child named after the field. A component gets, in turn:
         /// the component on the child named after the field; the one on the owner or its nearest
         /// ancestor; for one of the game's singletons (a type with a static field of its own type)
         /// the scene's existing one; else a new blank child named after the field carrying it.
-        /// Assets are blank objects; arrays and lists are empty.
+        /// Assets are blank objects; arrays and lists are empty, as Unity serializes them.
         /// </summary>
         static void Fill(MonoBehaviour mb)
         {
             if (mb._filled || IsEngineType(mb.GetType())) { return; }
             mb._filled = true;
-            foreach (FieldInfo f in SerializedFields(mb.GetType(), false))
+            foreach (FieldInfo f in SerializedFields(mb.GetType()))
             {
-                if (mb._destroyed) { return; }
                 Type t = f.FieldType;
-                if (f.GetValue(mb) != null) { continue; }
-                if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType()))
-                {
-                    f.SetValue(mb, Array.CreateInstance(t.GetElementType(), 0));
-                }
-                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0]))
-                {
-                    f.SetValue(mb, Activator.CreateInstance(t));
-                }
+                if (mb._destroyed || f.GetValue(mb) != null) { continue; }
+                if (t.IsArray) { f.SetValue(mb, Array.CreateInstance(t.GetElementType(), 0)); }
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(mb, Activator.CreateInstance(t)); }
                 else if (typeof(Object).IsAssignableFrom(t))
                 {
                     object value = Blank(mb, f.Name, t);
@@ -651,7 +612,7 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(t))
             {
-                if (t.IsAbstract || t.IsInterface || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) { return null; }
+                if (t.IsAbstract || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) { return null; }
                 Transform named = owner.transform.FindChild(name);
                 if (named != null) { return named.gameObject.GetComponent(t); }
                 for (Transform up = owner.transform; up != null; up = up._parent)
@@ -661,10 +622,8 @@ namespace UnityEngine
                 }
                 if (!IsEngineType(t) && IsSingleton(t))
                 {
-                    foreach (Component c in _all)
-                    {
-                        if (!c._destroyed && t.IsInstanceOfType(c) && !c.gameObject.transform.root.gameObject._is_asset) { return c; }
-                    }
+                    Component existing = _all.Find(c => !c._destroyed && t.IsInstanceOfType(c) && !InAsset(c.transform));
+                    if (existing != null) { return existing; }
                 }
                 return MakeBlank(name, owner.transform).gameObject.AddComponent(t);
             }
@@ -675,6 +634,12 @@ namespace UnityEngine
                 return asset;
             }
             return null;
+        }
+
+        static bool InAsset(Transform t)
+        {
+            while (t._parent != null) { t = t._parent; }
+            return t.gameObject._is_asset;
         }
 
         static bool IsSingleton(Type t)
@@ -693,23 +658,24 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent)
+        /// <summary>
+        /// A copy of the object's tree (a root of the scene), its components' serialized fields
+        /// copied as Unity does: shallow, with references into the copied tree pointed at the copies.
+        /// </summary>
+        internal static Object Clone(Object original)
         {
             if (ReferenceEquals(original, null) || original._destroyed) { throw new ArgumentException("The Object you want to instantiate is null."); }
             var go = original as GameObject ?? (original as Component)?.gameObject;
-            if (go == null) { return original.Copy(); }
+            if (go == null) { throw new NotSupportedException("Instantiate of a " + original.GetType().Name); }
             var map = new Dictionary<Object, Object>();
             _loading++;
-            GameObject copy;
             try
             {
-                copy = CopyNode(go, map);
-                copy.name = go.name + "(Clone)";
+                CopyNode(go, map).name = go.name + "(Clone)";
                 foreach (var kv in map)
                 {
                     if (kv.Key is Component c) { CopyFields(c, (Component)kv.Value, map); }
                 }
-                if (parent != null) { copy.transform.SetParent(parent, false); }
             }
             finally { _loading--; }
             WakePending();
@@ -721,8 +687,6 @@ namespace UnityEngine
             var dst = new GameObject(src.name);
             dst._active_self = src._active_self;
             dst._blank = src._blank;
-            dst.tag = src.tag;
-            dst.layer = src.layer;
             map[src] = dst;
             map[src.transform] = dst.transform;
             foreach (Component c in src._components)
@@ -736,17 +700,15 @@ namespace UnityEngine
             }
             foreach (Transform child in src.transform._children)
             {
-                GameObject copy = CopyNode(child.gameObject, map);
-                copy.transform.SetParent(dst.transform, false);
+                CopyNode(child.gameObject, map).transform.SetParent(dst.transform);
             }
             return dst;
         }
 
-        /// <summary>Copies the serialized fields (all fields of the engine's own components), remapping references into the copied tree.</summary>
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
             if (src is Behaviour sb) { ((Behaviour)dst)._enabled = sb._enabled; }
-            foreach (FieldInfo f in SerializedFields(src.GetType(), IsEngineType(src.GetType())))
+            foreach (FieldInfo f in SerializedFields(src.GetType()))
             {
                 f.SetValue(dst, Remap(f.GetValue(src), map));
             }

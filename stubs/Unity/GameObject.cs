@@ -15,11 +15,6 @@ namespace UnityEngine
         internal bool _blank;
         readonly RectTransform _transform;
 
-        public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -29,25 +24,22 @@ namespace UnityEngine
             Engine.AddRoot(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) { AddComponent(t); }
-        }
-
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _active_self; } }
 
+        /// <summary>Active itself and all its parents, and in the scene (not a prefab asset).</summary>
         public bool activeInHierarchy
         {
             get
             {
                 if (!_active_self || _destroyed) { return false; }
                 Transform parent = _transform._parent;
-                return parent == null ? !_is_asset : parent.gameObject.activeInHierarchy;
+                return ReferenceEquals(parent, null) ? !_is_asset : parent.gameObject.activeInHierarchy;
             }
         }
 
+        /// <summary>Runs OnEnable/OnDisable (and a first Awake) down the tree when that changes.</summary>
         public void SetActive(bool value)
         {
             if (_active_self == value || _destroyed) { return; }
@@ -55,8 +47,6 @@ namespace UnityEngine
             _active_self = value;
             Engine.ActiveChanged(this, was);
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -93,6 +83,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
+        /// <summary>The components of the type it has (none is added).</summary>
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -103,13 +94,7 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
             Collect(this, includeInactive, list);
@@ -123,36 +108,12 @@ namespace UnityEngine
             foreach (Transform child in go._transform._children.ToArray()) { Collect(child.gameObject, includeInactive, list); }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                T[] found = t.gameObject.GetComponents<T>();
-                if (found.Length > 0) { return found[0]; }
-            }
-            return default(T);
-        }
-
-        /// <summary>Calls the method on every component that has it, as Unity's SendMessage.</summary>
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            int called = 0;
-            foreach (Component c in _components.ToArray())
-            {
-                if (c is MonoBehaviour mb && Engine.CallMessage(mb, methodName, value)) { called++; }
-            }
-            if (called == 0 && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
         /// <summary>The active object with this name (or path from a root), or null.</summary>
         public static GameObject Find(string name)
         {
             if (name.Contains("/"))
             {
-                Transform t = Engine.Resolve(name, false);
+                Transform t = Engine.Resolve(name);
                 return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
             }
             foreach (GameObject root in Engine.RootObjects())

@@ -1,13 +1,10 @@
 // Stand-in for UnityEngine.Object, Component, Behaviour and MonoBehaviour: the base objects of the
 // stand-in engine, with Unity's "destroyed equals null", coroutines and Invoke (run by Engine).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class Object
     {
         static int _next_id;
@@ -20,10 +17,6 @@ namespace UnityEngine
             get { return _name; }
             set { _name = value; }
         }
-
-        public int GetInstanceID() { return _id; }
-
-        internal Object Copy() { return (Object)MemberwiseClone(); }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
@@ -39,30 +32,18 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
 
-        public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+        /// <summary>Destroyed at the end of the frame.</summary>
+        public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
 
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Engine.Clone(original, parent); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Engine.Clone(original, parent); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Engine.Clone(original, parent); }
+        public static Object Instantiate(Object original) { return Engine.Clone(original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindAll(type)) { return o; }
-            return null;
-        }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var list = new List<T>();
-            foreach (Object o in Engine.FindAll(typeof(T))) { list.Add((T)o); }
+            foreach (Component c in Engine.FindAll(typeof(T))) { list.Add((T)(Object)c); }
             return list.ToArray();
         }
     }
@@ -80,26 +61,14 @@ namespace UnityEngine
             set { if (_game_object != null) { _game_object.name = value; } else { base.name = value; } }
         }
 
-        public string tag { get { return _game_object.tag; } set { _game_object.tag = value; } }
-        public bool CompareTag(string tag) { return _game_object.CompareTag(tag); }
-
         public T GetComponent<T>() { return _game_object.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _game_object.GetComponent(type); }
-        public T[] GetComponents<T>() { return _game_object.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return _game_object.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _game_object.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return _game_object.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            _game_object.SendMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
     {
         internal bool _enabled = true;
 
+        /// <summary>Switching it runs OnEnable/OnDisable when the object is active.</summary>
         public bool enabled
         {
             get { return _enabled; }
@@ -110,44 +79,24 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && _game_object != null && _game_object.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
         // lifecycle state kept by Engine
-        [NonSerialized] internal bool _awoken;
-        [NonSerialized] internal bool _live;
-        [NonSerialized] internal bool _started;
-        [NonSerialized] internal bool _filled;
+        internal bool _awoken;
+        internal bool _live;
+        internal bool _started;
+        internal bool _filled;
 
         public static void print(object message) { Debug.Log(message); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { Engine.StopRoutines(this, routine); }
+        public void StopAllCoroutines() { Engine.StopRoutines(this, null); }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var method = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (method == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            var routine = method.Invoke(this, value == null ? null : new object[] { value }) as IEnumerator;
-            return Engine.StartRoutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine) { Engine.StopRoutines(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, c => c.Root == routine); }
-        public void StopCoroutine(string methodName) { Engine.StopRoutines(this, c => c.MethodName == methodName); }
-        public void StopAllCoroutines() { Engine.StopRoutines(this, c => true); }
-
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
+        /// <summary>Calls the method after the simulated seconds.</summary>
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's platform classes (Application, Screen, SystemInfo, Time, GUIUtility,
-// the Android bridge) and the script attributes: what the game reads of the device, as an Android
-// phone; time is the engine's simulated time.
+// the Android bridge) and the script attributes: the device is an Android phone; time is the
+// engine's simulated time.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -8,7 +8,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, IPhonePlayer, Android }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
@@ -16,12 +16,16 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int targetFrameRate { get; set; } = -1;
 
-        /// <summary>A writable folder beside the PlayerPrefs file.</summary>
+        /// <summary>
+        /// A writable folder of the temp directory, one per PlayerPrefs file (so it goes with the
+        /// saved games, and stays out of the working folder).
+        /// </summary>
         public static string persistentDataPath
         {
             get
             {
-                string dir = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)), "persistent");
+                byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Path.GetFullPath(PlayerPrefs.FilePath)));
+                string dir = Path.Combine(Path.GetTempPath(), "schoolmaster-" + Convert.ToHexString(hash, 0, 6).ToLowerInvariant());
                 Directory.CreateDirectory(dir);
                 return dir;
             }
@@ -37,14 +41,12 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
     {
         public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static int sleepTimeout { get; set; }
     }
 
     public static class SystemInfo
@@ -70,8 +72,6 @@ namespace UnityEngine
     {
         public static float time { get { return (float)Engine.Now; } }
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.Now; } }
-        public static int frameCount { get { return Engine.FrameCount; } }
     }
 
     public static class GUIUtility
@@ -85,17 +85,16 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
-    /// <summary>No Java here: objects of the Android bridge hold nothing and answer defaults.</summary>
+    /// <summary>No Java here: the Android bridge holds nothing and answers defaults.</summary>
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        public AndroidJavaObject(string className) { }
         public T GetStatic<T>(string fieldName) { return default(T); }
     }
 

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -11,42 +12,39 @@ namespace UnityEngine.Networking
 {
     public class DownloadHandler
     {
-        public byte[] data { get; internal set; }
         public string text { get; internal set; }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
 
-        public string url { get; set; }
+        readonly string _url;
+
+        /// <summary>Seconds; 0 means the default (30).</summary>
         public int timeout { get; set; }
         public Result result { get; private set; }
         public long responseCode { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get; private set; }
-        public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
+        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
-        public UnityWebRequest(string url) { this.url = url; }
+        UnityWebRequest(string url) { _url = url; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri); }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
-            WebRequests.Send(url, timeout, r =>
+            var op = new UnityWebRequestAsyncOperation();
+            WebRequests.Send(_url, timeout, r =>
             {
                 result = r.Result;
                 responseCode = r.Code;
                 error = r.Error;
-                downloadHandler.data = r.Body;
                 downloadHandler.text = r.Text;
-                isDone = true;
                 op.isDone = true;
             });
             return op;
@@ -63,7 +61,6 @@ namespace UnityEngine.Networking
             public UnityWebRequest.Result Result;
             public long Code;
             public string Error;
-            public byte[] Body = new byte[0];
             public string Text = string.Empty;
         }
 
@@ -77,7 +74,7 @@ namespace UnityEngine.Networking
         static readonly HttpClient _client = new HttpClient();
         static readonly List<Pending> _pending = new List<Pending>();
 
-        /// <summary>The address the request goes to: hosts ending in ".example" go to GAME_SERVER; null when offline.</summary>
+        /// <summary>Where the URL goes: a host ending in ".example" to GAME_SERVER; null when offline.</summary>
         public static string Route(string url)
         {
             Uri uri;
@@ -103,8 +100,7 @@ namespace UnityEngine.Networking
                     using (HttpResponseMessage response = await _client.GetAsync(url, cts.Token).ConfigureAwait(false))
                     {
                         var reply = new Reply { Code = (long)response.StatusCode };
-                        reply.Body = await response.Content.ReadAsByteArrayAsync(cts.Token).ConfigureAwait(false);
-                        reply.Text = System.Text.Encoding.UTF8.GetString(reply.Body);
+                        reply.Text = Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync(cts.Token).ConfigureAwait(false));
                         if (response.IsSuccessStatusCode) { reply.Result = UnityWebRequest.Result.Success; }
                         else
                         {
@@ -137,28 +133,23 @@ namespace UnityEngine.Networking
 namespace UnityEngine
 {
     /// <summary>The old request class: yielded until done; texture is a blank texture on success.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
-        public string url { get; private set; }
-        public bool isDone { get; private set; }
+        readonly string _url;
+        bool _done;
+
         public string error { get; private set; }
-        public string text { get; private set; }
-        public byte[] bytes { get; private set; }
-        public Texture2D texture { get { return isDone && error == null ? new Texture2D(0, 0) { name = url } : null; } }
-        public override bool keepWaiting { get { return !isDone; } }
+        public Texture2D texture { get { return _done && error == null ? new Texture2D { name = _url } : null; } }
+        public override bool keepWaiting { get { return !_done; } }
 
         public WWW(string url)
         {
-            this.url = url;
+            _url = url;
             Networking.WebRequests.Send(url, 0, r =>
             {
                 error = r.Result == Networking.UnityWebRequest.Result.Success ? null : r.Error;
-                text = r.Text;
-                bytes = r.Body;
-                isDone = true;
+                _done = true;
             });
         }
-
-        public void Dispose() { }
     }
 }

@@ -26,16 +26,11 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string _text = string.Empty;
 
         public Font font;
-        public int fontSize = 14;
 
         public string text
         {
@@ -46,10 +41,9 @@ namespace UnityEngine.UI
         public void FontTextureChanged() { }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class CanvasScaler : UIBehaviour

@@ -71,22 +71,18 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
 
         string _text = string.Empty;
 
-        public int characterLimit;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
 
-        /// <summary>Setting a new text (cut to characterLimit when set) fires onValueChanged.</summary>
+        /// <summary>Setting a new text fires onValueChanged.</summary>
         public string text
         {
             get { return _text; }
             set
             {
                 string v = value ?? string.Empty;
-                if (characterLimit > 0 && v.Length > characterLimit) { v = v.Substring(0, characterLimit); }
                 if (v == _text) { return; }
                 _text = v;
                 onValueChanged.Invoke(v);
@@ -101,15 +97,11 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
-
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
         }
 
+        List<OptionData> _options = new List<OptionData>();
         int _value;
 
-        public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
 
         /// <summary>Clamped to the options; a change fires onValueChanged.</summary>
@@ -118,26 +110,19 @@ namespace UnityEngine.UI
             get { return _value; }
             set
             {
-                int v = options.Count == 0 ? 0 : Math.Max(0, Math.Min(options.Count - 1, value));
+                int v = Math.Max(0, Math.Min(_options.Count - 1, value));
                 if (v == _value) { return; }
                 _value = v;
                 onValueChanged.Invoke(v);
             }
         }
 
-        public void AddOptions(List<string> texts)
-        {
-            foreach (string t in texts) { options.Add(new OptionData(t)); }
-        }
-
-        public void AddOptions(List<OptionData> list) { options.AddRange(list); }
+        public void AddOptions(List<OptionData> options) { _options.AddRange(options); }
 
         public void ClearOptions()
         {
-            options.Clear();
+            _options.Clear();
             _value = 0;
         }
-
-        public void RefreshShownValue() { }
     }
 }
