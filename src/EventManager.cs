@@ -5,7 +5,7 @@ using SchoolMaster.Data;
 /// <summary>
 /// 事件管理器: a pooled queue of events and the handlers registered by name. Start shows the
 /// queued events one at a time; an event its handler keeps (a popup) holds the queue until the
-/// handler hands it back through DelocEvent.
+/// handler hands it back through DelocEvent, and the next one shows at the next Start (each day).
 /// </summary>
 public class EventManager : IEventManager<SchoolData>
 {
@@ -75,10 +75,10 @@ public class EventManager : IEventManager<SchoolData>
         info.Reset();
         info.name = string.Empty;
         _pool.Push(info);
+        //下一个事件等下次 Start: the handler still clears its own reference after this returns
         if (info == _current)
         {
             _current = null;
-            Dispatch();
         }
     }
 
