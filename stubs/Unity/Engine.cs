@@ -21,6 +21,7 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>();
+        static readonly Dictionary<string, Func<GameObject>> _prefab_builders = new Dictionary<string, Func<GameObject>>();
         static readonly List<GameObject> _roots = new List<GameObject>();
         static readonly List<Component> _all = new List<Component>();
         static readonly List<Coroutine> _routines = new List<Coroutine>();
@@ -46,6 +47,30 @@ namespace UnityEngine
         public static string SceneName { get; private set; }
 
         public static void RegisterScene(string name, Action builder) { _builders[name] = builder; }
+
+        /// <summary>
+        /// A builder of the prefab at the Resources path: Resources.Load makes the asset with it
+        /// (once) instead of a blank object. It returns the prefab's root.
+        /// </summary>
+        public static void RegisterPrefab(string path, Func<GameObject> builder) { _prefab_builders[path] = builder; }
+
+        /// <summary>
+        /// The prefab asset of the path made by its registered builder, or null when none is
+        /// registered. Its components stay asleep, as an asset's do; its clones wake.
+        /// </summary>
+        internal static GameObject BuildPrefab(string path)
+        {
+            Func<GameObject> builder;
+            if (!_prefab_builders.TryGetValue(path, out builder)) { return null; }
+            GameObject root;
+            _loading++;
+            try { root = builder(); }
+            finally { _loading--; }
+            root._is_asset = true;
+            RemoveRoot(root);
+            _pending.RemoveAll(mb => InAsset(mb.transform));
+            return root;
+        }
 
         /// <summary>Swaps to the scene now: destroys the roots not kept by DontDestroyOnLoad, then builds it.</summary>
         public static void LoadScene(string name)
@@ -115,12 +140,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets every object, routine, invoke, tween, request and scene builder (for tests).</summary>
+        /// <summary>Forgets every object, routine, invoke, tween, request, loaded prefab and scene or prefab builder (for tests).</summary>
         public static void Reset()
         {
             foreach (Component c in _all) { c._destroyed = true; }
             foreach (GameObject go in _roots) { MarkDestroyed(go); }
             _builders.Clear();
+            _prefab_builders.Clear();
+            Resources.ClearCache();
             _roots.Clear();
             _all.Clear();
             _routines.Clear();

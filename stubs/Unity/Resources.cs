@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources and TextAsset: Load<TextAsset>(p) reads Resources/p.* beside
 // the program (or under RESOURCES_PATH), and gives null when there is no such file, as Unity does.
-// Prefabs are not written: loading one gives a blank GameObject asset (the same one per path);
-// sprites, audio clips, fonts and textures are blank objects.
+// Prefabs are not written: loading one gives the asset its registered builder makes (see
+// Engine.RegisterPrefab), else a blank GameObject asset (the same one per path); sprites, audio
+// clips, fonts and textures are blank objects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,7 +43,9 @@ namespace UnityEngine
 
         static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
 
-        /// <summary>A text asset when Resources/path.* exists, else the blank prefab of the path.</summary>
+        internal static void ClearCache() { _prefabs.Clear(); }
+
+        /// <summary>A text asset when Resources/path.* exists, else the prefab of the path.</summary>
         public static Object Load(string path)
         {
             return FindFile(path) != null ? Load<TextAsset>(path) : Load<GameObject>(path);
@@ -62,10 +65,14 @@ namespace UnityEngine
                 GameObject prefab;
                 if (!_prefabs.TryGetValue(path, out prefab) || prefab == null)
                 {
-                    prefab = new GameObject(name);
-                    prefab._is_asset = true;
-                    prefab._blank = true;
-                    Engine.RemoveRoot(prefab);
+                    prefab = Engine.BuildPrefab(path);
+                    if (prefab == null)
+                    {
+                        prefab = new GameObject(name);
+                        prefab._is_asset = true;
+                        prefab._blank = true;
+                        Engine.RemoveRoot(prefab);
+                    }
                     _prefabs[path] = prefab;
                 }
                 return prefab as T;
