@@ -6,16 +6,20 @@ using SchoolMaster.Data;
 
 /// <summary>
 /// College plots on the map. Each child is one plot and carries itemBtn and CollegeBtnData;
-/// nInstace is set in Start and used by other panels.
+/// nInstace is set in Awake and used by other panels.
 /// </summary>
 public class CollegeBtns : MonoBehaviour
 {
     public static CollegeBtns nInstace;
     public Image[] images;
     Slider guideS;
+    private void Awake()
+    {
+        // 在 Awake 中注册，继续引导中的存档时 UIManage.Start 会先用到它
+        nInstace = this;
+    }
     private void Start()
     {
-        nInstace = this;
         InitBtn();
     }
     public void InitBtn()
