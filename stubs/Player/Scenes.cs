@@ -132,6 +132,21 @@ namespace Player
             var tips = Add("TipsPanel").AddComponent<TipsPanel>();
             tips.onePanel = Add("onePanel", tips.transform, false);
             tips.twoPanel = Add("twoPanel", tips.transform, false);
+            // the confirm button runs the caller's itemBtn event and closes the dialog
+            GameObject yes = Add("YesBtn", tips.twoPanel.transform);
+            var yesBtn = yes.AddComponent<Button>();
+            yesBtn.onClick.AddListener(yes.AddComponent<itemBtn>().btnClick);
+            yesBtn.onClick.AddListener(tips.CloseTwoPanel);
+
+            // the data centre's student tabs: each list inside its own scroll view
+            var students = Add("allStudentXQPanel", ui.nSchoolDataPanel.transform, false).AddComponent<AllStudentXQPanel>();
+            ui.nSchoolDataPanel.allStudentXQPanel = students;
+            students.bkParent = students.transform.Find("Scroll_bk/bkParent");
+            students.Scroll_bk = students.bkParent.parent;
+            students.yjsParent = students.transform.Find("Scroll_yjs/yjsParent");
+            students.Scroll_yjs = students.yjsParent.parent;
+            students.bsParent = students.transform.Find("Scroll_bs/bsParent");
+            students.Scroll_bs = students.bsParent.parent;
 
             // the tutorial (J4): "1" points at the first college plot, then holds the college list
             // up while the first college is picked (CollegeListPanel.CreateBtn reads the plot
