@@ -513,12 +513,12 @@ public class AdminPanel : FormControl
             }
             k++;
         }
-        // The progress row appears only while CanteenShops holds more entries than the persons
-        // just listed; it is built from a fresh clone of child 0 rather than a reused row.
-        if (ConfManager.Instance.CanteenShops.Count > k)
+        // The progress row appears only while this kind has more partners than the persons just
+        // listed; it is built from a fresh clone of child 0 rather than a reused row.
+        if (ConfManager.Instance.CooperaItem2s[coopera].Count > k)
         {
             // Appended after the person rows; XQClick hides rows but never destroys them, so each
-            // call while CanteenShops.Count exceeds the shown count adds another cloned row.
+            // call while partners remain to be won adds another cloned row.
             var item1 = GameObject.Instantiate(content.GetChild(0).gameObject).transform;
             item1.SetParent(content);
             item1.gameObject.SetActive(true);
@@ -549,7 +549,7 @@ public class AdminPanel : FormControl
     public void InviteClick(itemBtn btn)
     {
         CooperationClick cBtn = (CooperationClick)btn.nData;
-        StageManager.Instance.School.CooperaMgr.GetData(cBtn.kind).Act.Append(cBtn.xqID);
+        StageManager.Instance.School.CooperaMgr.GetData(cBtn.kind).DoInvite(cBtn.xqID);
 
         itemBtn data = new itemBtn();
         data.nData = cBtn.kind;

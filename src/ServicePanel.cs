@@ -363,7 +363,7 @@ public class ServicePanel : FormControl
     public void YQClick(itemBtn nBtn)
     {
         CooperationClick dat=(CooperationClick )nBtn.nData;
-        StageManager.Instance.School.CooperaMgr.GetData(dat.kind).Act.Append(dat.xqID);
+        StageManager.Instance.School.CooperaMgr.GetData(dat.kind).DoInvite(dat.xqID);
         //刷新
         itemBtn btn = new itemBtn();
         btn.nData = dat.kind;

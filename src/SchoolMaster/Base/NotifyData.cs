@@ -258,7 +258,7 @@ namespace SchoolMaster.Base {
         }
 
         /// <summary>
-        /// OnValueChange runs before Intv is updated, so its handlers still see the old Intv.
+        /// Intv is updated before OnValueChange runs, so its handlers see the new Intv.
         /// </summary>
         public void Change(float value) {
             if (value == 0) {
@@ -268,9 +268,9 @@ namespace SchoolMaster.Base {
             _value += value;
             _value = _value < _min ? _min : _value;
             _value = _value > _max ? _max : _value;
-            DoChangeEvent(old, _value);
             int old_intv = _intv;
             _intv = (int)_value;
+            DoChangeEvent(old, _value);
             if (old_intv != _intv) {
                 if (OnIntvChange != null) {
                     OnIntvChange(old_intv, _intv);
@@ -290,9 +290,9 @@ namespace SchoolMaster.Base {
             _value = value;
             _value = _value < _min ? _min : _value;
             _value = _value > _max ? _max : _value;
-            DoChangeEvent(old, _value);
             int old_intv = _intv;
             _intv = (int)_value;
+            DoChangeEvent(old, _value);
             if (old_intv != _intv) {
                 if (OnIntvChange != null) {
                     OnIntvChange(old_intv, _intv);

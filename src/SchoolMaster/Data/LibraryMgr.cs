@@ -175,9 +175,7 @@ namespace SchoolMaster.Data
             if (auto.Value > 0 && day == mgr.GetConstInt("LibraryBookDay"))
             {
                 int sCounts = 0;
-                // The total starts at 9, so every purchase round charges 9 more than the books
-                // cost.
-                int sResult = 9;
+                int sResult = 0;
                 foreach (LibraryData it in datas.Values)
                 {
                     if (mgr.LibraryLevels[it.Ident].ContainsKey(it.Level))

@@ -158,11 +158,11 @@ namespace SchoolMaster.Data
         {
             var conf = Conf.ConfManager.Instance;
             var day = root.TimeMgr.CurrentDay;
-            // Daily income accrues only while open; it starts from 9 plus a random draw per
-            // stadium, with the upper bound inclusive.
+            // Daily income accrues only while open: a random draw per stadium, with the upper
+            // bound inclusive.
             if (open.Value > 0)
             {
-                var result = 9;
+                var result = 0;
                 foreach (var data in datas.Values)
                 {
                     if (conf.StadiumLevels[data.Ident].ContainsKey(data.Level))
