@@ -28,7 +28,7 @@ namespace Player
             error = error ?? Console.Error;
             string text = line.Trim();
             if (text.Length == 0 || text.StartsWith("#")) { return true; }
-            string[] words = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            string[] words = Words(text);
             string verb = words[0];
             try
             {
@@ -46,15 +46,15 @@ namespace Player
                         Engine.Run(seconds);
                         break;
                     case "show":
-                        Show(words.Length > 1 ? Rest(text, 1) : null, output, error);
+                        Show(words.Length > 1 ? Rest(text, 1).Trim('"') : null, output, error);
                         break;
                     case "click":
                         if (words.Length < 2) { error.WriteLine("usage: click PATH"); break; }
-                        Click(Rest(text, 1), error);
+                        Click(Rest(text, 1).Trim('"'), error);
                         break;
                     case "set":
                         if (words.Length < 3) { error.WriteLine("usage: set PATH VALUE"); break; }
-                        Set(words[1], Rest(text, 2), error);
+                        Set(words[1], string.Join(" ", words, 2, words.Length - 2), error);
                         break;
                     case "send":
                         if (words.Length < 3) { error.WriteLine("usage: send PATH METHOD [ARG...]"); break; }
@@ -73,6 +73,23 @@ namespace Player
                 Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
             }
             return true;
+        }
+
+        /// <summary>The words of the line; a "quoted path" with spaces is one word.</summary>
+        static string[] Words(string text)
+        {
+            var words = new List<string>();
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (char.IsWhiteSpace(text[i])) { continue; }
+                bool quoted = text[i] == '"';
+                int start = quoted ? i + 1 : i;
+                int end = quoted ? text.IndexOf('"', start) : text.IndexOfAny(new[] { ' ', '\t' }, start);
+                if (end < 0) { end = text.Length; }
+                words.Add(text.Substring(start, end - start));
+                i = end;
+            }
+            return words.ToArray();
         }
 
         /// <summary>The text after the first n words.</summary>
