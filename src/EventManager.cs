@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SchoolMaster.Base;
+using SchoolMaster.Conf;
 using SchoolMaster.Data;
 
 /// <summary>
@@ -93,6 +94,19 @@ public class EventManager : IEventManager<SchoolData>
         return _queue.Count > 0 ? _queue.Dequeue() : null;
     }
 
+    /// <summary>
+    /// 是否等待中: an event of the name waits in the queue or is shown.
+    /// </summary>
+    public bool Pending(string name)
+    {
+        if (_current != null && _current.name == name) { return true; }
+        foreach (EventInfo info in _queue)
+        {
+            if (info.name == name) { return true; }
+        }
+        return false;
+    }
+
     public EventHandler<SchoolData> GetEventHandler(string name)
     {
         EventHandler<SchoolData> handler;
@@ -111,7 +125,8 @@ public class EventManager : IEventManager<SchoolData>
 
     /// <summary>
     /// 分发事件: hands queued events to their handlers until one is kept; an event with no
-    /// handler is dropped.
+    /// handler is dropped, and so is a must trigger's copy queued again before its popup was
+    /// finished (the key already stands in Mtrigg or Ytrigg).
     /// </summary>
     private void Dispatch()
     {
@@ -124,6 +139,14 @@ public class EventManager : IEventManager<SchoolData>
             if (handler == null)
             {
                 UnityEngine.Debug.LogError("no handler for event " + info.name);
+                DelocEvent(info);
+                continue;
+            }
+            //必达事件本期已完成
+            TriggFixed fixd;
+            if (ConfManager.Instance.TriggFixeds.TryGetValue(info.name, out fixd) && fixd.must != 0
+                && (fixd.month < 0 ? _stage.School.Mtrigg : _stage.School.Ytrigg).Exist(info.name))
+            {
                 DelocEvent(info);
                 continue;
             }

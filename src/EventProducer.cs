@@ -9,7 +9,8 @@ using SchoolMaster.Data;
 /// set it works again each later day of that month or year until its popup is finished (the key
 /// stands in Mtrigg or Ytrigg). A trigger with a trigg_rand1 row works when a countdown of
 /// dw_days..up_days days runs out, in the months of action (all when empty). Any other trigger
-/// works every day and checks its own conditions.
+/// works every day and checks its own conditions, but not while an event of its name still waits
+/// (else a condition that holds until the popup is answered would queue it again each day).
 /// </summary>
 public class EventProducer : IEventProducer<SchoolData>
 {
@@ -116,6 +117,7 @@ public class EventProducer : IEventProducer<SchoolData>
             _countdowns.Remove(name);
             return true;
         }
-        return true;
+        //同名事件还在等待时不再触发
+        return !_stage.EventMgr.Pending(name);
     }
 }

@@ -641,7 +641,7 @@ namespace SchoolMaster.Data
                     return false;
             }
             attr.Level.Update(level);
-            return false;
+            return true;
         }
         /// <summary>
         /// Checks whether a feature is available at the current level. Keys with no FuncDesc entry

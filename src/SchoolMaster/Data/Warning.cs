@@ -79,7 +79,7 @@ namespace SchoolMaster.Data
         }
         protected override void Init(Hashtable table)
         {
-            DataParseTool.Parse(table, "ident", ref kind);
+            DataParseTool.Parse(table, "kind", ref kind);
             DataParseTool.Parse(table, "warning_day", ref warning_day);
             DataParseTool.Parse(table, "correct_day", ref correct_day);
         }
