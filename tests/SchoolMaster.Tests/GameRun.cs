@@ -33,6 +33,7 @@ namespace SchoolMaster.Tests
             Environment.SetEnvironmentVariable("GAME_SERVER", server);
             PlayerPrefs.FilePath = run.PrefsPath;
             Engine.Reset();
+            UnityEngine.Random.InitState(20240630);
             Console.SetError(run._err);
             Scenes.Boot();
             return run;
