@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using SchoolMaster.Base;
 using SchoolMaster.Conf;
@@ -6,7 +7,7 @@ using SchoolMaster.Data;
 /// <summary>
 /// 事件管理器: a pooled queue of events and the handlers registered by name. Start shows the
 /// queued events one at a time; an event its handler keeps (a popup) holds the queue until the
-/// handler hands it back through DelocEvent, and the next one shows at the next Start (each day).
+/// handler hands it back through DelocEvent, and the next one shows on the next frame.
 /// </summary>
 public class EventManager : IEventManager<SchoolData>
 {
@@ -76,11 +77,21 @@ public class EventManager : IEventManager<SchoolData>
         info.Reset();
         info.name = string.Empty;
         _pool.Push(info);
-        //下一个事件等下次 Start: the handler still clears its own reference after this returns
+        //下一帧再分发: the handler still clears its own reference after this returns
         if (info == _current)
         {
             _current = null;
+            if (_running && _stage.gameObject.activeInHierarchy)
+            {
+                _stage.StartCoroutine(DispatchLater());
+            }
         }
+    }
+
+    private IEnumerator DispatchLater()
+    {
+        yield return null;
+        Dispatch();
     }
 
     public void AppendEvent(EventInfo info)

@@ -36,8 +36,6 @@ namespace SchoolMaster.Tests
             Assert.Equal(1, events.Count);
 
             run.Do("click " + FirstButton, "wait 1");
-            Assert.Null(run.Text(Popup + "/TitleText"));
-            events.Start();
             Assert.Equal(title, run.Text(Popup + "/TitleText"));
             Assert.Equal(0, events.Count);
             run.Do("click " + FirstButton, "wait 1");

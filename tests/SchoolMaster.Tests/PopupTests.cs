@@ -192,16 +192,15 @@ namespace SchoolMaster.Tests
             SchoolData school;
             var run = Start(out school);
             run.Do("send " + GameRun.Stage + " StartWork", "wait 1.5", "click " + Button(0));
-            school.Thing.Value = 0;
+            school.Thing.Value = 1000;
 
             // 食堂投诉 needs term time: out of term it is dropped, nothing shown or counted
             QueueThing(2, new object());
             run.Do("wait 1.5");
             Assert.Null(run.Text(Popup + "/TitleText"));
-            Assert.Equal(0, school.Thing.Value);
+            Assert.Equal(0, school.RecordMgr.Thing.Get(2));
 
             // 学术会议 on the college its condition picked: money −10万, that college's impact +10
-            school.Thing.Value = 1000;
             Assert.Equal(ConfigType.ErrorCode.正确, school.CollegeMgr.DoBuild(1, 1));
             CollegeData college = school.CollegeMgr.GetData(1);
             QueueThing(3, college);
