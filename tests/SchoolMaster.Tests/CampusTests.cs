@@ -25,33 +25,10 @@ namespace SchoolMaster.Tests
         /// <summary>The itemBtn at a path the `send` command can't name (a space in it).</summary>
         static void Press(string path) { Engine.Resolve(path).GetComponent<itemBtn>().btnClick(); }
 
-        /// <summary>
-        /// Runs the clock n game days, settling each event popup with its first button and closing
-        /// the panel a popup's view button opens.
-        /// </summary>
-        static void Days(GameRun run, int n)
-        {
-            int passed = 0;
-            SchoolMaster.Base.TimeEvent count = () => passed++;
-            S.TimeMgr.OnDayChange += count;
-            run.Do("send " + GameRun.Stage + " StartWork");
-            for (int i = 0; i < n * 40 && passed < n; i++)
-            {
-                run.Do("wait 0.1");
-                if (Engine.Resolve(Popup).gameObject.activeInHierarchy)
-                {
-                    run.Do("click " + Popup + "/ListControl/PopupItem(Clone)", "send " + UI + " HidAllPanel");
-                }
-            }
-            S.TimeMgr.OnDayChange -= count;
-            Assert.Equal(n, passed);
-        }
-
         /// <summary>The first college, 文学院, built on the first plot; the tutorial finishes it at once.</summary>
         static void College(GameRun run)
         {
-            run.Do("send GameControl/StagePanel/CollegeBtns/College10 btnClick",
-                   "send " + UI + "/collegeListPanel/itemParent/Item/openBtn btnClick", "wait 3");
+            run.FirstCollege();
             Assert.Equal(BuildState.Normal, S.CollegeMgr.GetData(1).Build.State);
         }
 
@@ -231,7 +208,7 @@ namespace SchoolMaster.Tests
 
             // the guest arrives within invite_day (3-7) days and the relation grows by 5-10
             run.Do("send " + UI + " ShowAdminPanel false");
-            Days(run, 7);
+            run.Days(7);
             Assert.InRange(schools.Info.Get(11), 5, 10);
 
             run.Do("send " + UI + " ShowAdminPanel true", "send " + P + " HZClick",
@@ -282,7 +259,7 @@ namespace SchoolMaster.Tests
             run.Do("send " + P + "/itemParent/Item/xqBtn btnClick");
             Assert.Equal("关系:0", run.Text(P + "/xqParentPanel/Item/gxT"));
             run.Do("send " + P + "/xqParentPanel/Item/yqBtn btnClick", "send " + UI + " ShowServicePanel false");
-            Days(run, 7);
+            run.Days(7);
             Assert.InRange(schools.Info.Get(partner), 5, 10);
             run.AssertNoExceptions();
         }
@@ -311,7 +288,7 @@ namespace SchoolMaster.Tests
             // in term time the students found a club of their own (30-50 points, one a day)
             run.Do("send " + UI + " ShowCorporationPanel false");
             S.Attr.Teach = 1;
-            for (int i = 0; i < 50 && S.AssociaMgr.Datas.Count < 3; i++) { Days(run, 1); }
+            for (int i = 0; i < 50 && S.AssociaMgr.Datas.Count < 3; i++) { run.Days(1); }
             var passive = S.AssociaMgr.Datas.Values.Single(d => d.Ident > 2);
             run.Do("send " + UI + " ShowCorporationPanel true");
             money = Money;
@@ -388,24 +365,24 @@ namespace SchoolMaster.Tests
             S.StadiumMgr.Datas[1].Upgrade();                // 15 days
             Assert.Equal(ConfigType.ErrorCode.正确, S.LogistcMgr.DoBuild(3));   // 10 days
 
-            Days(run, 1);
+            run.Days(1);
             Assert.Equal(BuildState.Expend, students.State);
             Assert.Equal(1000, students.Capacity);
-            Days(run, 1);
+            run.Days(1);
             Assert.Equal(BuildState.Normal, students.State);
             Assert.Equal(1100, students.Capacity);
 
-            Days(run, 7);
+            run.Days(7);
             Assert.Equal(1, canteen.Days);
             Assert.Equal(1, canteen.Level);
-            Days(run, 1);
+            run.Days(1);
             Assert.Equal(BuildState.Normal, canteen.State);
             Assert.Equal(2, canteen.Level);
             Assert.Equal(1, S.AssociaMgr.Datas[2].Level);
             Assert.Equal(1, S.LogistcMgr.Datas[3].Level);
             Assert.Equal(BuildState.Build, S.LibraryMgr.Datas[1].State);
 
-            Days(run, 5);
+            run.Days(5);
             Assert.Equal(BuildState.Normal, S.LibraryMgr.Datas[1].State);
             Assert.Equal(1, S.LibraryMgr.Datas[1].Level);
             Assert.Equal(2, S.StadiumMgr.Datas[1].Level);
@@ -418,14 +395,14 @@ namespace SchoolMaster.Tests
             var run = School();
             College(run);
             S.LibraryMgr.DoBuild(1);
-            Days(run, 15);
+            run.Days(15);
             var library = S.LibraryMgr.Datas[1];
             var level = ConfManager.Instance.LibraryLevels[1][library.Level];
             level.min_buy = level.max_buy = 300;
             S.LibraryMgr.Auto.Value = 1;
-            while (S.TimeMgr.CurrentDay != ConfManager.Instance.GetConstInt("LibraryBookDay") - 1) { Days(run, 1); }
+            while (S.TimeMgr.CurrentDay != ConfManager.Instance.GetConstInt("LibraryBookDay") - 1) { run.Days(1); }
             int books = library.Books.Value;
-            Days(run, 1);
+            run.Days(1);
             Assert.Equal(books + 300, library.Books.Value);
             Assert.Equal("图书馆自动采购了300本新书，花费15000元", run.Text(Prompt));
             run.AssertNoExceptions();
@@ -440,9 +417,9 @@ namespace SchoolMaster.Tests
             run.Do("send " + UI + " ShowSportVenuePanel true",
                    "set " + UI + "/sportVenuePanel/aiToggle true", "send " + UI + "/sportVenuePanel AIToggle",
                    "send " + UI + " ShowSportVenuePanel false");
-            Days(run, 2);
+            run.Days(2);
             int profit = S.StadiumMgr.GetProfit();
-            Days(run, 3);
+            run.Days(3);
             Assert.Equal(profit + 3 * 2000, S.StadiumMgr.GetProfit());
             run.AssertNoExceptions();
         }

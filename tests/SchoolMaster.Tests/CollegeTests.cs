@@ -33,42 +33,12 @@ namespace SchoolMaster.Tests
         static GameRun Built()
         {
             var run = GameRun.Boot().NewSchool("明德");
-            run.Do("click " + Plots + "College10",
-                   "send " + UI + "/collegeListPanel/itemParent/Item/openBtn btnClick", "wait 3");
+            run.FirstCollege();
             Assert.Equal("文学院建成了，首批17名教师已经到岗。", run.Text(Popup + "/ContentText"));
             run.Do("click " + Popup + "/ListControl/PopupItem(Clone)");
             Assert.Equal(3, S.Guide.Value);
             Assert.Equal(20000000 - 3000000, Money);
             return run;
-        }
-
-        /// <summary>
-        /// Runs the clock n game days as a player would: each event popup answered with its first
-        /// button and the screen it opens closed again; with enroll, an enrollment plan is
-        /// submitted at the sliders' maximum instead.
-        /// </summary>
-        static void Days(GameRun run, int n, bool enroll = false)
-        {
-            int passed = 0;
-            SchoolMaster.Base.TimeEvent count = () => passed++;
-            S.TimeMgr.OnDayChange += count;
-            run.Do("send " + GameRun.Stage + " StartWork");
-            for (int i = 0; i < n * 40 && passed < n; i++)
-            {
-                run.Do("wait 0.1");
-                if (!Engine.Resolve(Popup).gameObject.activeInHierarchy) { continue; }
-                run.Do("click " + Popup + "/ListControl/PopupItem(Clone)");
-                var panels = Engine.Resolve(UI);
-                for (int k = 0; k < panels.childCount; k++)
-                {
-                    var panel = panels.GetChild(k).gameObject;
-                    if (!panel.activeSelf || panel.GetComponents<FormControl>().Length == 0) { continue; }
-                    bool plan = enroll && panel.name == "enrollmentPanel";
-                    run.Do("send " + UI + "/" + panel.name + (plan ? " QSClick" : " Close"), "wait 0.3");
-                }
-            }
-            S.TimeMgr.OnDayChange -= count;
-            Assert.Equal(n, passed);
         }
 
         [Fact]
@@ -97,12 +67,12 @@ namespace SchoolMaster.Tests
             Assert.Equal("进度：0%", run.Text(Plots + "College11/buildSlider/Text"));
 
             // 20 build days: 5% a day, then the college opens with its first teachers
-            Days(run, 1);
+            run.Days(1);
             run.Do("wait 0.3");
             Assert.Equal("进度：5%", run.Text(Plots + "College11/buildSlider/Text"));
-            Days(run, 18);
+            run.Days(18);
             Assert.Equal(BuildState.Build, S.CollegeMgr.GetData(2).Build.State);
-            Days(run, 1);
+            run.Days(1);
             Assert.Equal(BuildState.Normal, S.CollegeMgr.GetData(2).Build.State);
             Assert.Equal(17, S.CollegeMgr.GetData(2).TeacherMgr.GetCount());
             Assert.Equal("理学院", run.Text(Plots + "College11/jzName/Text"));
@@ -269,7 +239,7 @@ namespace SchoolMaster.Tests
             Assert.Equal("看法：0", run.Text(X + "/bkParent/Item/kfT"));
 
             // through the summer's enrolment (plans at their maximum) to the first term
-            Days(run, 62, true);
+            run.Days(62, true);
             Assert.Equal("2024年9月1日", run.Text(GameRun.Hud + "/TimeText"));
             run.Do("send " + UI + " ShowCollegePanel true 1", "send " + Col + " XSClick");
             int first = Arts.StudentMgr.GetCount(1, 1);
@@ -312,9 +282,9 @@ namespace SchoolMaster.Tests
             run.Do("send \"" + Row + "Button\" btnClick");
             Assert.Equal("不能开设", run.Text(TipBody));
 
-            Days(run, 9);
+            run.Days(9);
             Assert.Equal(SubjectState.Opening, Arts.SubjectMgr.GetData(11).State);
-            Days(run, 1);
+            run.Days(1);
             Assert.Equal(SubjectState.Opened, Arts.SubjectMgr.GetData(11).State);
             run.Do("send " + UI + " ShowCollegePanel true 1", "send " + Col + " ShowMajor");
             Assert.Equal("已开设", run.Text(Row + "Button/Text"));
@@ -331,11 +301,11 @@ namespace SchoolMaster.Tests
             Assert.Equal("下一门选修课进度：0%", run.Text(Rows + "Item(Clone)/nameT"));
 
             // progress only while teaching: nothing over the summer, then 10 points a day
-            Days(run, 61);
+            run.Days(61);
             Assert.Equal(0, Arts.ElectivMgr.Progress);
-            Days(run, 5);
+            run.Days(5);
             Assert.InRange(Arts.ElectivMgr.Progress, 1, 25);
-            for (int i = 0; i < 40 && Arts.ElectivMgr.Info.Datas.Count == 0; i++) { Days(run, 1); }
+            for (int i = 0; i < 40 && Arts.ElectivMgr.Info.Datas.Count == 0; i++) { run.Days(1); }
             var unlocked = Arts.ElectivMgr.Info.Datas.Single();
             Assert.Contains(unlocked.Key, new[] { 11, 12 });
             run.Do("send " + UI + " ShowCollegePanel true 1", "send " + Col + " ShowXXKPanel");
@@ -360,7 +330,7 @@ namespace SchoolMaster.Tests
             Assert.Equal("建造", run.Text(F + "/itemParent/Item/SJBtn/Text"));
             Assert.Equal("剩余10天", run.Text(F + "/itemParent/Item/SJBtn/timeT"));
 
-            Days(run, 10);
+            run.Days(10);
             CbuildData lab = Arts.CbuildMgr.GetData(11);
             Assert.Equal(1, lab.Level);
             run.Do("send " + UI + " ShowCollegePanel true 1", "send " + Col + " SSXQClick");
@@ -375,14 +345,14 @@ namespace SchoolMaster.Tests
             run.Do("send " + F + "/itemParent/Item/SJBtn btnClick");
             Assert.Equal(0, Money);
             Assert.Equal("升级中", run.Text(F + "/itemParent/Item/SJBtn/Text"));
-            Days(run, 10);
+            run.Days(10);
             Assert.Equal(2, lab.Level);
 
             // level 3 is the top: its upgrade cost shows 0 and the button is off
             S.Attr.Money.Value = 800000;
             run.Do("send " + UI + " ShowCollegePanel true 1", "send " + Col + " SSXQClick", "send " + F + "/itemParent/Item/SJBtn btnClick");
             Assert.Equal(0, Money);
-            Days(run, 20);
+            run.Days(20);
             Assert.Equal(3, lab.Level);
             run.Do("send " + UI + " ShowCollegePanel true 1", "send " + Col + " SSXQClick");
             Assert.Equal("已满级", run.Text(F + "/itemParent/Item/SJBtn/Text"));
@@ -428,7 +398,7 @@ namespace SchoolMaster.Tests
 
             // each day the lead adds his points at 100 a point from the project's money (a skill
             // bonus on top is free)
-            Days(run, 3);
+            run.Days(3);
             Assert.True(project.Point >= 3 * lead.Point);
             Assert.Equal(200000 - 3 * lead.Point * 100, project.Rest);
 
@@ -473,7 +443,7 @@ namespace SchoolMaster.Tests
             Assert.Equal(money - 200000 + project.Apply, Money);
             Assert.Equal("申报成功可获得资助：" + DescribeTool.ValueAddUnit(project.Apply), run.Text(TipBody));
 
-            for (int i = 0; i < 110 && project.State != ProjectState.Over; i++) { Days(run, 1); }
+            for (int i = 0; i < 110 && project.State != ProjectState.Over; i++) { run.Days(1); }
             Assert.Equal(ProjectState.Over, project.State);
             Assert.Equal(2, Arts.Article.Value(1));
             Assert.Equal(20, Arts.ProjectMgr.Score);
@@ -513,10 +483,10 @@ namespace SchoolMaster.Tests
             const string H = Col + "/nHistoryPanel";
             var run = Built();
             // the first year's enrolment, then three years on to the masters' graduation (6/21)
-            Days(run, 62, true);
-            Days(run, 1022);
+            run.Days(62, true);
+            run.Days(1022);
             Assert.Equal(20270620, S.TimeMgr.CurrentTime);
-            Days(run, 1);
+            run.Days(1);
             StudentData masters = Arts.StudentMgr.GetData(2, 2024);
             Assert.True(masters.Depart > 0 && masters.AllCount > 0);
 
@@ -543,7 +513,7 @@ namespace SchoolMaster.Tests
             run.Do("send " + Col + " KYClick", "send " + Col + "/researchpanel/wwcParent/Item/jfBtn btnClick",
                    "send " + Col + "/researchpanel/tipPanel/Scroll/Viewport/Content/Item/Button btnClick",
                    "send " + Col + "/researchpanel/tipPanel/YesBtn btnClick");
-            Days(run, 2);
+            run.Days(2);
             long money = Money;
             int lead = Arts.ProjectMgr.GetData(11).Master;
             float point = Arts.ProjectMgr.GetData(11).Point;
@@ -559,7 +529,7 @@ namespace SchoolMaster.Tests
             Assert.Equal(8, Arts.SubjectMgr.GetData(11).Days);
             Assert.Equal(lead, Arts.ProjectMgr.GetData(11).Master);
             Assert.Equal(point, Arts.ProjectMgr.GetData(11).Point);
-            Days(run, 1);
+            run.Days(1);
             Assert.Equal(17, S.CollegeMgr.GetData(2).Build.Days);
             Assert.True(Arts.ProjectMgr.GetData(11).Point > point);
             run.AssertNoExceptions();

@@ -71,6 +71,43 @@ namespace SchoolMaster.Tests
             return this;
         }
 
+        /// <summary>The tutorial's first college (文学院): the pointed plot, then the list's first college.</summary>
+        public GameRun FirstCollege()
+        {
+            Do("click GameControl/StagePanel/CollegeBtns/College10", "wait 1",
+               "send " + UI + "/collegeListPanel/itemParent/Item/openBtn btnClick", "wait 3");
+            return this;
+        }
+
+        /// <summary>
+        /// Runs the clock n game days as a player would: each event popup answered with its first
+        /// button and the screen it opens closed again; with enroll, an enrolment plan is
+        /// submitted at the sliders' maximum instead.
+        /// </summary>
+        public void Days(int n, bool enroll = false)
+        {
+            int passed = 0;
+            SchoolMaster.Base.TimeEvent count = () => passed++;
+            StageManager.Instance.TimeMgr.OnDayChange += count;
+            Do("send " + Stage + " StartWork");
+            for (int i = 0; i < n * 40 && passed < n; i++)
+            {
+                Do("wait 0.1");
+                if (!Engine.Resolve("GameControl/StagePanel/PopupControl").gameObject.activeInHierarchy) { continue; }
+                Do("click GameControl/StagePanel/PopupControl/ListControl/PopupItem(Clone)");
+                Transform panels = Engine.Resolve(UI);
+                for (int k = 0; k < panels.childCount; k++)
+                {
+                    GameObject panel = panels.GetChild(k).gameObject;
+                    if (!panel.activeSelf || panel.GetComponents<FormControl>().Length == 0) { continue; }
+                    bool plan = enroll && panel.name == "enrollmentPanel";
+                    Do("send " + UI + "/" + panel.name + (plan ? " QSClick" : " Close"), "wait 0.3");
+                }
+            }
+            StageManager.Instance.TimeMgr.OnDayChange -= count;
+            Assert.Equal(n, passed);
+        }
+
         /// <summary>Fails with the collected stderr if anything threw.</summary>
         public void AssertNoExceptions()
         {

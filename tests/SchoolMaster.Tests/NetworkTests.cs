@@ -123,13 +123,6 @@ namespace SchoolMaster.Tests
             return StorageTool.DefaultPath() + "Word.txt";
         }
 
-        /// <summary>J4's first college from the player: the guided plot, then the first college of the list.</summary>
-        static void FirstCollege(GameRun run)
-        {
-            run.Do("click GameControl/StagePanel/CollegeBtns/College10", "wait 1",
-                   "send " + UI + "/collegeListPanel/itemParent/Item/openBtn btnClick", "wait 3");
-        }
-
         [Fact]
         public void J3_AServedBannedWordIsRefusedAndTheCachedListServesTheNextStart()
         {
@@ -209,7 +202,7 @@ namespace SchoolMaster.Tests
                 foreach (string name in new[] { "红星", "青山" })
                 {
                     run.NewSchool(name, name == "红星" ? 0 : 1);
-                    FirstCollege(run);
+                    run.FirstCollege();
                     college = run.Do("click GameControl/StagePanel/CollegeBtns/College10", "send " + UI + "/collegePanel ShowPHPanel",
                                      "wait 1", "show " + UI + "/collegePanel/phPanel");
                     run.Do("send " + UI + " ShowSystemPanel true", "send " + UI + "/systemPanel RankClick", "wait 1");

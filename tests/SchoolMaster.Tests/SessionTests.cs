@@ -34,9 +34,7 @@ namespace SchoolMaster.Tests
         static GameRun Opened()
         {
             var run = GameRun.Boot().NewSchool("明德");
-            run.Do("click " + Plots + "College10", "wait 1",
-                   "send " + GameRun.UI + "/collegeListPanel/itemParent/Item/openBtn btnClick", "wait 3",
-                   "click " + Popup + "/ListControl/PopupItem(Clone)", "send " + GameRun.UI + "/collegePanel Close", "wait 0.2");
+            run.FirstCollege().Do("click " + Popup + "/ListControl/PopupItem(Clone)", "send " + GameRun.UI + "/collegePanel Close", "wait 0.2");
             return run;
         }
 

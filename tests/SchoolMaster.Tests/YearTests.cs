@@ -29,8 +29,7 @@ namespace SchoolMaster.Tests
         static GameRun Start()
         {
             var run = GameRun.Boot().NewSchool("明德");
-            run.Do("click GameControl/StagePanel/CollegeBtns/College10", "wait 1",
-                   "send " + Panel + "collegeListPanel/itemParent/Item/openBtn btnClick", "wait 3");
+            run.FirstCollege();
             School.Thing.Value = 100000;
             return run;
         }
