@@ -63,7 +63,7 @@ public class EventProducer : IEventProducer<SchoolData>
     /// </summary>
     public void Work()
     {
-        foreach (var pair in new List<KeyValuePair<string, EventTrigger<SchoolData>>>(_triggers))
+        foreach (var pair in _triggers)
         {
             if (IsDue(pair.Key))
             {
