@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// 任务服务: runs coroutine tasks on a persistent host object. A task is created stopped unless
+/// 任务服务: runs coroutine tasks on a host object that lives and dies with the scene that made it. A task is created stopped unless
 /// asked to start; it can be paused and continued, and reports through its finish handler whether
 /// it was stopped by hand (true) or ran to its end (false).
 /// </summary>
@@ -19,7 +19,6 @@ public class TaskService : MonoBehaviour
             if (_instance == null)
             {
                 GameObject host = new GameObject("TaskService");
-                DontDestroyOnLoad(host);
                 _instance = host.AddComponent<TaskService>();
             }
             return _instance;

@@ -167,7 +167,8 @@ namespace SchoolMaster.Tests
         {
             using (var server = new Server())
             {
-                GameRun run = GameRun.Boot(null, server.Address).NewSchool("红星");
+                GameRun run = GameRun.Boot(null, server.Address).NewSchool("红星").FirstCollege();
+                run.Days(4);
                 Assert.Null(GameObject.Find("ServerPanel/forceUpdate")); // minver 1.0.0: no forced update
                 run.Do("send " + UI + " ShowSystemPanel true");
                 Assert.Equal("QQ群：20000001", run.Text(UI + "/systemPanel/qqT"));
@@ -188,6 +189,12 @@ namespace SchoolMaster.Tests
                 Assert.Equal("示例游戏二", run.Text("ServerPanel/GameListPanel/listParent/Item/NameT"));
                 Assert.Equal("示例游戏", run.Text("ServerPanel/GameListPanel/listParent/Item[1]/NameT"));
                 Assert.Single(server.Requests("/app/icon2.png -> 200"));
+
+                // back to the title: the school left stops; continued, its clock and popups go on
+                run.Do("send " + UI + "/systemPanel ReturnClick", "wait 30");
+                Assert.Equal("2024年7月5日", run.Text(GameRun.Slots + "OnfileItem(Clone)/Text2"));
+                run.Do("click " + GameRun.Slots + "OnfileItem(Clone)/Button2", "wait 1");
+                run.Days(3);
                 run.AssertNoExceptions();
             }
         }
