@@ -124,16 +124,21 @@ namespace SchoolMaster.Tests
         }
 
         [Fact]
-        public void J3_AServedBannedWordIsRefusedAndTheCachedListServesTheNextStart()
+        public void J3_TheBundledListServesAFirstRunOfflineAServedBannedWordIsRefusedAndCached()
         {
             string prefs = NewPrefs();
+            string[] clean =
+            {
+                "set " + NamePanel + "/nInputField 红星", "send " + NamePanel + " YesBtn", "wait 5",
+                "show " + GameRun.Hud + "/NameText",
+            };
+            // offline, no cache: Resources/word is read
+            string output = Play(prefs, null, Name(0, "小笨蛋").Concat(clean).ToArray());
+            Assert.Contains(NamePanel + "/erroTxt: 校名包含敏感词：笨蛋", output);
+            Assert.Contains(GameRun.Hud + "/NameText: 红星大学", output);
             using (var server = new Server())
             {
-                string output = Play(prefs, server, Name(0, "垃圾学校").Concat(new[]
-                {
-                    "set " + NamePanel + "/nInputField 红星", "send " + NamePanel + " YesBtn", "wait 5",
-                    "show " + GameRun.Hud + "/NameText",
-                }).ToArray());
+                output = Play(prefs, server, Name(1, "垃圾学校").Concat(clean).ToArray());
                 Assert.Contains(NamePanel + "/erroTxt: 校名包含敏感词：垃圾", output);
                 Assert.Contains(GameRun.Hud + "/NameText: 红星大学", output);
                 Assert.Single(server.Requests("/channel/words.json"));
@@ -142,7 +147,7 @@ namespace SchoolMaster.Tests
                 Assert.Equal("傻瓜|笨蛋|垃圾|badword", Encoding.UTF8.GetString(Convert.FromBase64String(SecretTool.RijndaelDecrypt(cache[1], WordsKey))));
 
                 // the next start reads the cache: nothing is downloaded, a cached word is refused
-                output = Play(prefs, server, Name(1, "笨蛋"));
+                output = Play(prefs, server, Name(2, "笨蛋"));
                 Assert.Contains(NamePanel + "/erroTxt: 校名包含敏感词：笨蛋", output);
                 Assert.Single(server.Requests("/channel/words.json"));
             }
