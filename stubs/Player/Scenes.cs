@@ -97,6 +97,27 @@ namespace Player
             ui.collegePanel.phPanel = Add("phPanel", ui.collegePanel.transform, false).transform;
             ui.collegePanel.phParent = AddRankRows(ui.collegePanel.phPanel);
 
+            // the college overview's teaching-shortage text, in the box CollegePanel hides when it is empty
+            ui.collegePanel.nTeachingTxt = Add("nTeachingTxt", Add("TeachingBox", ui.collegePanel.transform).transform).AddComponent<Text>();
+            // the hiring sheet: a row for each teacher level a kind can hire, its slider both the
+            // row's nSlider and its child "Slider", moving it updates the row
+            ui.collegePanel.recruitTipPanel = Add("recruitTipPanel", ui.collegePanel.transform, false);
+            GameObject recruitRows = Add("ItemPanel", ui.collegePanel.recruitTipPanel.transform);
+            int levels = 0;
+            if (ConfManager.Instance.RecruitCalcs != null)
+            {
+                foreach (var byLevel in ConfManager.Instance.RecruitCalcs.Values)
+                {
+                    foreach (List<RecruitCalc> calcs in byLevel.Values) { levels = System.Math.Max(levels, calcs.Count); }
+                }
+            }
+            for (int i = 0; i < levels; i++)
+            {
+                var row = Add("Item", recruitRows.transform, false).AddComponent<RecruitItem>();
+                row.nSlider = Add("Slider", row.transform).AddComponent<Slider>();
+                row.nSlider.onValueChanged.AddListener(v => row.RecruitSlider());
+            }
+
             // the ten college plots of the map (BuildMapID 学院建筑1..10), each a button calling
             // its itemBtn; a built plot takes the look of its college's icon image (build_item
             // icon "1".."n" is the 1-based index into CollegeBtns.images)

@@ -266,16 +266,18 @@ namespace UnityEngine
         // ---- lifecycle ----
 
         /// <summary>
-        /// A new component: woken at once when its object is active; while a scene or a clone is
-        /// being made it waits, so that every serialized field of the new objects is set first.
+        /// A new component: its serialized fields set at once, active or not, and woken at once
+        /// when its object is active; while a scene or a clone is being made it waits, so that
+        /// every serialized field of the new objects is set first.
         /// </summary>
         internal static void Attached(Component c)
         {
             _all.Add(c);
             var mb = c as MonoBehaviour;
             if (mb == null) { return; }
-            if (_loading > 0) { _pending.Add(mb); }
-            else if (c.gameObject.activeInHierarchy) { Wake(mb); }
+            if (_loading > 0) { _pending.Add(mb); return; }
+            Fill(mb);
+            if (c.gameObject.activeInHierarchy) { Wake(mb); }
         }
 
         /// <summary>Awake (the first time) and OnEnable, as the object is active in the hierarchy.</summary>
@@ -605,7 +607,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Fills the game's serialized fields still null when the component wakes. A GameObject
+        /// Fills the game's serialized fields still null when the component is added. A GameObject
         /// or Transform gets the owner's child named after the field. A component gets, in turn:
         /// the component on the child named after the field; the one on the owner or its nearest
         /// ancestor; for one of the game's singletons (a type with a static field of its own type)

@@ -110,6 +110,9 @@ namespace SchoolMaster.Tests
             run.Do("send " + UI + "/collegeXQPanel/itemParent/Item/XQBtn btnClick");
             Assert.Equal("文学院", run.Text(Col + "/title"));
             Assert.True(Engine.Resolve(Col).gameObject.activeSelf);
+            // the overview tab with no teaching shortage hides only the shortage box
+            run.Do("send " + Col + " XQClick");
+            Assert.True(Engine.Resolve(Col).gameObject.activeSelf);
             run.AssertNoExceptions();
         }
 
@@ -150,6 +153,18 @@ namespace SchoolMaster.Tests
             Assert.Equal(6, Arts.TeacherMgr.GetCount(2));
             Assert.Equal("教师:" + (17 + max + 1), run.Text(GameRun.Hud + "/TeacherText"));
             Assert.Equal(950000, Money);
+
+            // 校园招聘 (free) then 社会招聘 again: each sheet opens at 0 on its rows; moving a slider updates its row
+            run.Do("send " + Rows + "Item/Btn btnClick");
+            Assert.False(rows[1].gameObject.activeSelf);
+            string[] campus = run.Text(Tip + "ItemPanel/Item/numberT").Split('/');
+            Assert.Equal("0", campus[0]);
+            run.Do("set " + Tip + "ItemPanel/Item/Slider 1", "send " + Tip + "YesBtn btnClick");
+            Assert.Equal(10 + max + int.Parse(campus[1]), Arts.TeacherMgr.GetCount(1));
+            run.Do("send " + Rows + "Item(Clone)/Btn btnClick");
+            Assert.StartsWith("0/", run.Text(Tip + "ItemPanel/Item/numberT"));
+            Assert.StartsWith("0/", run.Text(Tip + "ItemPanel/Item[1]/numberT"));
+            Assert.Equal(900000, Money);
             run.AssertNoExceptions();
         }
 
