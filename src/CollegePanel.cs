@@ -656,7 +656,7 @@ public class CollegePanel : FormControl
 
     }
     /// <summary>
-    /// Every row with recruitXZ above 0 is recruited through RecruitStat. If no row qualifies, an
+    /// Every shown row with recruitXZ above 0 is recruited through RecruitStat. If no row qualifies, an
     /// error dialog opens and the tip panel stays open.
     /// </summary>
     public void RecruitYes(itemBtn btn)
@@ -670,7 +670,7 @@ public class CollegePanel : FormControl
         for (int i = 0; i < itemPanel.childCount; i++)
         {
             RecruitItem titem = itemPanel.GetChild(i).gameObject.GetComponent<RecruitItem>();
-            if (titem.recruitXZ>0)
+            if (titem.gameObject.activeSelf && titem.recruitXZ>0)
             {
                 sucess = true;
                 StageManager.Instance.School.CollegeMgr.GetData(dicSchoolID).RecruitMgr.RecruitStat(titem.dicRecruitCalc.teacher_lv, titem.recruitXZ);

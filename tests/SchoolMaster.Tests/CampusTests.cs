@@ -194,7 +194,12 @@ namespace SchoolMaster.Tests
             var schools = S.CooperaMgr.GetData(1);
             Assert.Equal(0, schools.Info.Get(11));
 
+            // the partner list opens at 重点大学
             run.Do("send " + UI + " ShowAdminPanel true", "send " + P + " HZClick");
+            Assert.Equal("学校升格为重点大学后才能发展合作伙伴。", run.Text(Prompt));
+            Assert.False(Engine.Resolve(P + "/hzPanel").gameObject.activeSelf);
+            S.Attr.Level.Update(2);
+            run.Do("send " + P + " HZClick");
             Assert.Equal("数量：1", run.Text(P + "/hzPanel/Viewport/Content/Item/Text"));
             run.Do("send " + P + "/hzPanel/Viewport/Content/Item/XQBtn btnClick");
             Assert.Equal("市第一中学", run.Text(Rows + "Item/nameT"));

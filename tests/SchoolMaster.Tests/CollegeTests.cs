@@ -161,6 +161,7 @@ namespace SchoolMaster.Tests
             Assert.Equal("0", campus[0]);
             run.Do("set " + Tip + "ItemPanel/Item/Slider 1", "send " + Tip + "YesBtn btnClick");
             Assert.Equal(10 + max + int.Parse(campus[1]), Arts.TeacherMgr.GetCount(1));
+            Assert.Equal(6, Arts.TeacherMgr.GetCount(2)); // the hidden 讲师 row hires nobody
             run.Do("send " + Rows + "Item(Clone)/Btn btnClick");
             Assert.StartsWith("0/", run.Text(Tip + "ItemPanel/Item/numberT"));
             Assert.StartsWith("0/", run.Text(Tip + "ItemPanel/Item[1]/numberT"));

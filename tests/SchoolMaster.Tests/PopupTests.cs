@@ -235,7 +235,7 @@ namespace SchoolMaster.Tests
             run.Do("click " + Button(1));
             Assert.Equal(money, school.Attr.Money.Value);
             Assert.Equal(0, patent.Apply);
-            Assert.InRange(school.Patent.Value, ConfManager.Instance.GetConstInt("ThingCDTimeMin"), ConfManager.Instance.GetConstInt("ThingCDTimeMax"));
+            Assert.InRange(school.Patent.Value, ConfManager.Instance.GetConstInt("PatentCDTimeMin"), ConfManager.Instance.GetConstInt("PatentCDTimeMax"));
 
             // the next offer waits two days behind another popup: it is still made once
             school.Patent.Value = 1;

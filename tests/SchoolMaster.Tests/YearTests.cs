@@ -472,6 +472,9 @@ namespace SchoolMaster.Tests
             Assert.Equal("学校升格为重点大学，服务中心开放了，可以建设各类服务部门。", Content(run));
             Assert.True(School.CheckFunc("service", out locked));
             run.Do("click " + Button);
+            Until(run, "功能开放", 3);
+            Assert.Equal("学校升格为重点大学，合作与引援开放了，可以与中学和企业建立合作关系。", Content(run));
+            run.Do("click " + Button);
             Until(run, "学校升格", 3);
             Assert.Equal("经省教育厅批准，学校升格为重点大学！", Content(run));
             run.Do("click " + Button);

@@ -51,9 +51,9 @@ namespace SchoolMaster.Event
         private void CloseHandler()
         {
             ConfManager conf_mgr = ConfManager.Instance;
-            // Sets the cooldown that PatentSellTrigger waits on before offering again; the range
-            // includes the maximum.
-            _main_info.Patent.Value = CommonTool.Random(conf_mgr.GetConstInt("ThingCDTimeMin"), conf_mgr.GetConstInt("ThingCDTimeMax") + 1);
+            // Sets the patent cooldown that PatentSellTrigger waits on before offering again; the
+            // range PatentCDTimeMin..PatentCDTimeMax includes the maximum.
+            _main_info.Patent.Value = CommonTool.Random(conf_mgr.GetConstInt("PatentCDTimeMin"), conf_mgr.GetConstInt("PatentCDTimeMax") + 1);
             Finish();
         }
     }
