@@ -2,9 +2,10 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// 任务服务: runs coroutine tasks on a host object that lives and dies with the scene that made it. A task is created stopped unless
-/// asked to start; it can be paused and continued, and reports through its finish handler whether
-/// it was stopped by hand (true) or ran to its end (false).
+/// 任务服务: runs coroutine tasks on a host object that lives and dies with the scene that made
+/// it. A task is created stopped unless asked to start; it can be paused and continued, and
+/// reports through its finish handler whether it was stopped by hand (true) or ran to its end
+/// (false).
 /// </summary>
 public class TaskService : MonoBehaviour
 {

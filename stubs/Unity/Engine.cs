@@ -287,7 +287,6 @@ namespace UnityEngine
             if (!mb._awoken)
             {
                 mb._awoken = true;
-                Fill(mb);
                 Call(mb, "Awake");
             }
             if (!mb._live && mb.enabled && !mb._destroyed && mb.gameObject.activeInHierarchy)
