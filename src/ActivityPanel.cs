@@ -25,7 +25,7 @@ public class ActivityPanel : FormControl
         // confirming.
         saveClick = new HashSet<int>(governMgr.Activity.Datas);
         // Activities that cannot be held are skipped and take no row. Rows beyond the count used
-        // are not hidden here.
+        // are hidden after the loop.
         foreach (KeyValuePair<int, ActivityItem> kv in activityConf)
         {
             ActivityItem a = kv.Value;
@@ -69,6 +69,10 @@ public class ActivityPanel : FormControl
             t.Find("Panel/openBtn").GetComponent<itemBtn>().InitBtn(OpenClick, a.id);
             t.Find("Panel/closeBtn").GetComponent<itemBtn>().InitBtn(CloseClick, a.id);
             i++;
+        }
+        for (int j = i; j < itemParent.childCount; j++)
+        {
+            itemParent.GetChild(j).gameObject.SetActive(false);
         }
     }
 
