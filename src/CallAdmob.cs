@@ -16,6 +16,7 @@ public class CallAdmob : CallAdvert
 
     private BannerView _banner_ad;
     private InterstitialAd _insert_ad;
+    private bool _insert_loading = false;
     private RewardedAd _reward_Ad;
     //-------------------------------基础函数-------------------------------------------------
     /// <summary>
@@ -92,16 +93,19 @@ public class CallAdmob : CallAdvert
         _insert_ad.OnAdLeavingApplication += OnInsertLeavingApplication;
 
         AdRequest request = new AdRequest.Builder().Build();
+        _insert_loading = true;
         _insert_ad.LoadAd(request);
     }
 
     public void OnInsertLoaded(object sender, EventArgs args)
     {
+        _insert_loading = false;
         Debug.Log("OnInsertLoaded");
     }
 
     public void OnInsertFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
+        _insert_loading = false;
         Debug.Log("OnInsertLoaded " + args.Message);
     }
 
@@ -194,8 +198,12 @@ public class CallAdmob : CallAdvert
     //--------------------------------------------------------------
     public override bool ShowBanner(int width, int height, int pos, string name = "Banner")
     {
-        // Every call creates a new banner without destroying the previous one, and it always
+        // Every call replaces the previous banner with a new one, and it always
         // reports success regardless of load result.
+        if (null != _banner_ad)
+        {
+            _banner_ad.Destroy();
+        }
         RequestBanner();
 
         return true;
@@ -208,12 +216,15 @@ public class CallAdmob : CallAdvert
 
     public override bool CanInsert()
     {
-        // Checking availability also triggers a reload when nothing is ready, so the next check
-        // may succeed.
+        // Checking availability also triggers a reload when nothing is ready or loading, so the
+        // next check may succeed.
         if (!_insert_ad.IsLoaded())
         {
-            _insert_ad.Destroy();
-            RequestInsert();
+            if (!_insert_loading)
+            {
+                _insert_ad.Destroy();
+                RequestInsert();
+            }
             return false;
         }
         return true;
@@ -240,8 +251,11 @@ public class CallAdmob : CallAdvert
             return true;
         }
 
-        _insert_ad.Destroy();
-        RequestInsert();
+        if (!_insert_loading)
+        {
+            _insert_ad.Destroy();
+            RequestInsert();
+        }
         return false;
     }
 
