@@ -108,6 +108,7 @@ public class CallTxgdt : CallAdvert
     {
 
 		// Each call builds a new banner at the requested size.
+		hideBanner();
 		_banner_ad = new UnifiedBannerAd(_banner_id, new AdSize(width, height));
 		_banner_ad.SetListener(new BannerListener());
 		_banner_ad.LoadAndShowAd();
@@ -222,15 +223,20 @@ public class CallTxgdt : CallAdvert
 	private class InsertListener : IUnifiedInterstitialAdListener
 	{
 		CallTxgdt _handler;
+		UnifiedInterstitialAd _ad;
 		public InsertListener(CallTxgdt handler)
         {
 			_handler = handler;
+			_ad = handler._insert_ad;
 		}
 
 		public void OnAdLoaded()
 		{
 			// This is the only place that marks the interstitial as showable.
-			_handler._insert_load = true;
+			if (_handler._insert_ad == _ad)
+			{
+				_handler._insert_load = true;
+			}
 			Debug.Log("Insert OnAdLoaded");
 		}
 
@@ -317,15 +323,20 @@ public class CallTxgdt : CallAdvert
 	private class RewardListener : IRewardVideoAdListener
 	{
 		CallTxgdt _handler;
+		RewardVideoAd _ad;
 		public RewardListener(CallTxgdt handler)
         {
 			_handler = handler;
+			_ad = handler._reward_ad;
 		}
 
 		public void OnAdLoaded()
 		{
 			// This is the only place that marks the reward ad as showable.
-			_handler._reward_load = true;
+			if (_handler._reward_ad == _ad)
+			{
+				_handler._reward_load = true;
+			}
 			Debug.Log("Reward OnAdLoaded");
 		}
 
