@@ -13,8 +13,8 @@ public class ElectivePanel : MonoBehaviour
     public Transform itemParent;
     /// <summary>
     /// Lists every elective of every college the school owns, in config order. Rows are reused by
-    /// index and cloned from the first child, and extra rows from a previous, longer list stay
-    /// visible.
+    /// index and cloned from the first child, and extra rows from a previous, longer list are
+    /// hidden.
     /// </summary>
     public void InitUI()
     {
@@ -54,6 +54,10 @@ public class ElectivePanel : MonoBehaviour
                     index++;
                 }
             }
+        }
+        for (int i = index; i < itemParent.childCount; i++)
+        {
+            itemParent.GetChild(i).gameObject.SetActive(false);
         }
         // The index ends up equal to the number of rows shown, so it doubles as the total count.
         transform.Find("allText").GetComponent<Text>().text = LanguageTool.Get(ConfManager.Instance.GetShowDesc("NumberDesc")) + index;
