@@ -2,7 +2,6 @@ using DG.Tweening;
 using SchoolMaster.Conf;
 using SchoolMaster.Data;
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -130,13 +129,14 @@ public class EnrollmentPanel : FormControl
         ele.localScale = new Vector2(1f, 1f);
         Tweener scaleForm = ele.DOScale(new Vector2(0.5f, 0.5f), 0.2f);
         SoundControl.nInstace.PlaySoundEffect("Seal");
-        // Thread.Sleep blocks the main thread for a second inside the tween callback, freezing
-        // rendering and input before the panel closes.
+        // A one-second delayed call after the tween keeps the seal visible before the panel
+        // closes.
         scaleForm.onComplete = () => {
-            Thread.Sleep(1000);
+            DOVirtual.DelayedCall(1f, () => {
             Close();
             animaPanel.gameObject.SetActive(false);
             PanelAnima.nInstace.ShowText1(LanguageTool.Get(ConfManager.Instance.GetShowDesc("TipsDesc1")));
+            });
         };
     }
 

@@ -148,7 +148,10 @@ namespace SchoolMaster.Tests
 
             // 半价学费: the fee ratio 2.0 falls in the band that adds 15% sign-ups
             run.Do("set " + row + "rsSlider 200", "set " + row + "xfSlider 2500",
-                   "send " + Panel + "enrollmentPanel QSClick", "wait 1");
+                   "send " + Panel + "enrollmentPanel QSClick", "wait 0.5");
+            // the seal stays for a second, with the game running, before the panel closes
+            Assert.True(UIManage.nInstace.enrollmentPanel.animaPanel.gameObject.activeSelf);
+            run.Do("wait 1");
             EnrollData plan = School.CollegeMgr.GetData(1).EnrollMgr.GetData(1);
             Assert.Equal(200, plan.PlanCount);
             Assert.Equal(2500, plan.PlanFee);
