@@ -98,7 +98,7 @@ public class LayoutControl : ViewControl {
             , mgr.CurrentMonth
             , mgr.CurrentDay);
         if (flag) {
-            TimeText.text += " " + _lock_desc;
+            TimeText.text += " " + LanguageTool.Get(_lock_desc);
         }
     }
 
