@@ -49,8 +49,8 @@ namespace SchoolMaster.Data
             days = 0;
             level = 0;
             state = BuildState.Normal;
-            // The meal standard is at least 1. Each change resets popularity from CanteenRates, so
-            // every value it can reach needs a rate row.
+            // The meal standard is at least 1. Each change resets popularity from CanteenRates,
+            // when the value has a rate row.
             profit = new IntData(1, 0, int.MaxValue);
             popular = new FloatData(0, 0, 10000);
             shops = new Dictionary<int, int>();
@@ -263,8 +263,9 @@ namespace SchoolMaster.Data
         {
             ConfManager conf = ConfManager.Instance;
             // A meal standard change overwrites popularity with that standard's base value, losing
-            // any popularity already gained.
-            popular.Value = conf.CanteenRates[now].popular;
+            // any popularity already gained; one with no rate row leaves it.
+            if (conf.CanteenRates.ContainsKey(now))
+                popular.Value = conf.CanteenRates[now].popular;
             Save(false);
         }
 
@@ -434,8 +435,9 @@ namespace SchoolMaster.Data
                 ConfManager conf = ConfManager.Instance;
                 CanteenData data1 = GetData(1);
                 CanteenData data2 = GetData(2);
-                // Both canteen 1 and canteen 2 must exist; the lookup would fail when the meal
-                // standard has no rate.
+                // Both canteen 1 and canteen 2 must exist; a meal standard with no rate is skipped.
+                if (!conf.CanteenRates.ContainsKey(data1.Profit.Value))
+                    return;
                 CanteenRate rate1 = conf.CanteenRates[data1.Profit.Value];
                 CanteenLevel level2 = conf.CanteenLevels[data2.Ident][data2.Level];
                 // Canteen 2 gains daily popularity from canteen 1's meal standard, raised by
