@@ -99,6 +99,8 @@ namespace SchoolMaster.Data
             foreach (var itm in kinds.Values)
             {
                 var enroll = GetData(itm.kind);
+                if (enroll == null)
+                    continue;
                 // Kinds with nobody admitted make no new grade, but EndWork still clears their
                 // round.
                 if (enroll.RealCount > 0)
