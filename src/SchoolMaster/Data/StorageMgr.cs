@@ -67,9 +67,9 @@ namespace SchoolMaster.Data
         {
             foreach (var item in keys)
             {
-                // Substring match on prefixed names, so "attr" also matches "1_stu_attr"; this is
-                // not an exact lookup.
-                if (item.Contains(key)) { return true; }
+                // Prefix match on prefixed names, so "colg1" is found by its parts ("1_colg1_attr")
+                // and a manager by its children, while "attr" does not match "1_colg1_attr".
+                if (item.StartsWith(head + key)) { return true; }
             }
             return false;
         }
