@@ -55,9 +55,9 @@ namespace SchoolMaster.Event
             }
             else
             {
-                // nhold_desc is passed without LanguageTool.Get, unlike hold_desc.
+                // nhold_desc is passed through LanguageTool.Get, like hold_desc.
                 _popup_ctrl.StartShow().SetTitle(_form_info.title).SetContent(
-                    item_conf.nhold_desc)
+                    LanguageTool.Get(item_conf.nhold_desc))
                 .AddButton(_form_info.first, Finish).FinishShow();
             }
             return true;
