@@ -59,10 +59,8 @@ public class SchoolNamePanel : FormControl
                nName, DescribeTool.ValueAddUnit(ConfManager.Instance.GetConstInt("SchoolInitMoney")),
                DescribeTool.ValueAddUnit(ConfManager.Instance.GetConstInt("SubsidyMoney"))), () =>
                {
-                   // This sleep runs on whatever thread invokes the callback. If that is the main
-                   // thread, the game freezes for two seconds before the guide starts.
-                   System.Threading.Thread.Sleep(2000);
-                   GuideControl.Instance.StartGuide("1", null);
+                   // Guide "1" starts two seconds later, without blocking the main thread.
+                   DG.Tweening.DOVirtual.DelayedCall(2f, () => GuideControl.Instance.StartGuide("1", null));
                });
         }
         else

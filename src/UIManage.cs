@@ -80,10 +80,8 @@ public class UIManage : MonoBehaviour
                 // The intro text gets the school name, starting money and subsidy, each formatted
                 // with its unit.
                 PanelAnima.nInstace.TypingAnima(string.Format(LanguageTool.Get(Conf.ConfManager.Instance.GetShowDesc("IntroductionDesc")), school.Attr.Name.Value, DescribeTool.ValueAddUnit(Conf.ConfManager.Instance.GetConstInt("SchoolInitMoney")), DescribeTool.ValueAddUnit(Conf.ConfManager.Instance.GetConstInt("SubsidyMoney"))), () => {
-                    // Waits two seconds before guide "1" starts. The wait blocks whatever thread
-                    // runs this callback.
-                    System.Threading.Thread.Sleep(2000);
-                    GuideControl.Instance.StartGuide("1", null);
+                    // Guide "1" starts two seconds later, without blocking the main thread.
+                    DG.Tweening.DOVirtual.DelayedCall(2f, () => GuideControl.Instance.StartGuide("1", null));
                 });
                 break;
             case (int)SchoolMaster.Data.BuildingState.COLLEGE:
