@@ -36,7 +36,7 @@ public class StudentPromotionPanel : FormControl
         {
             itemParent.GetChild(i).gameObject.SetActive(false);
         }
-        foreach (var item in dict)
+        foreach (var item in dict ?? new Dictionary<int, Dictionary<int, int>>())
         {
             Transform nItem = null;
             if (nIndex < itemParent.childCount)
