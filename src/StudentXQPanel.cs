@@ -20,7 +20,7 @@ public class StudentXQPanel : FormControl
     void Awake()
     {
         // Awake runs before InitUI has set dicSchoolID, so the first total uses the default 0, the
-        // whole-school branch. The total text is rewritten only when a tab is clicked again.
+        // whole-school branch. InitUI rewrites the total once the id is set.
         BKClick();//默认打开本科信息
     }
 
@@ -30,6 +30,7 @@ public class StudentXQPanel : FormControl
         // Stored so that the tab click handlers can pick the whole-school total or one college's
         // total.
         dicSchoolID = nSchoolID;
+        BKClick();
         var nCollegeMgr = StageManager.Instance.School.CollegeMgr;
         SchoolMaster.Data.StudentMgr nMgr = null;
         // An id of 0 selects the whole school, which only sets the title; any other id is a
