@@ -20,6 +20,7 @@ public static class UIAnima
 
         // The panel starts at 0.3 scale before it is activated, so it grows from small instead of
         // flashing at full size.
+        nPanel.DOKill();
         nPanel.localScale = minVextor;
         nPanel.gameObject.SetActive(true);
 

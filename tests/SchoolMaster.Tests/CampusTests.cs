@@ -61,6 +61,9 @@ namespace SchoolMaster.Tests
             S.Attr.Money.Value = 1000;
             run.Do("send " + P + "/contractSupport/sjBtn btnClick");
             Assert.Equal("货币不够", run.Text(TipBody));
+            // closed and at once shown again, the message stays up
+            run.Do("send TipsPanel CloseOnePanel", "send " + P + "/contractSupport/sjBtn btnClick", "wait 1");
+            Assert.True(Engine.Resolve("TipsPanel/onePanel").gameObject.activeSelf);
             Assert.Equal(BuildState.Normal, canteens[2].State);
             run.AssertNoExceptions();
         }
