@@ -169,7 +169,7 @@ namespace Player
             students.bsParent = students.transform.Find("Scroll_bs/bsParent");
             students.Scroll_bs = students.bsParent.parent;
 
-            // the tutorial (J4): "1" points at the first college plot, then holds the college list
+            // the tutorial: "1" points at the first college plot, then holds the college list
             // up while the first college is picked (CollegeListPanel.CreateBtn reads the plot
             // pressed last); "2" points at the plot of the new college, which CollegeBtns.StarGuid
             // puts in as its first object, while the bar fills

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace SchoolMaster.Tests
 {
-    /// <summary>The ads: AdsControl's provider order, and the two jobs paid with a rewarded video (J17, J43).</summary>
+    /// <summary>The ads: AdsControl's provider order, and the two jobs paid with a rewarded video.</summary>
     public class AdsTests
     {
         const string Panel = "GameControl/StagePanel/UIManage/collegePanel";
@@ -189,7 +189,7 @@ namespace SchoolMaster.Tests
         }
 
         [Fact]
-        public void J17_AfterTheFreeRefreshTheRefreshPlaysAnAdAndThenShowsNewCandidates()
+        public void AfterTheFreeRefreshTheRefreshPlaysAnAdAndThenShowsNewCandidates()
         {
             SchoolData school = NewSchool(0);
             school.Attr.Money.Change(100000000);
@@ -251,7 +251,7 @@ namespace SchoolMaster.Tests
         }
 
         [Fact]
-        public void J43_TheSponsorPlaysAnAdAddsItsMoneyAndIsOfferedOnceAMonth()
+        public void TheSponsorPlaysAnAdAddsItsMoneyAndIsOfferedOnceAMonth()
         {
             SchoolData school = NewSchool(3);
             WaitForSettlement();

@@ -7,7 +7,7 @@ using Xunit;
 namespace SchoolMaster.Tests
 {
     /// <summary>
-    /// Campus facilities and administration (J32-J42) through the player: each panel opened with
+    /// Campus facilities and administration through the player: each panel opened with
     /// the `send` its map button would make, worked with click/set/send, read back with show.
     /// </summary>
     public class CampusTests

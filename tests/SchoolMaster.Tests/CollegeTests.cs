@@ -7,7 +7,7 @@ using Xunit;
 namespace SchoolMaster.Tests
 {
     /// <summary>
-    /// Colleges (J13-J16, J18-J25) through the player: a school past its tutorial with the first
+    /// Colleges through the player: a school past its tutorial with the first
     /// college built, the college screens opened with the `send` a button would make, worked with
     /// click/set/send, read back with show.
     /// </summary>

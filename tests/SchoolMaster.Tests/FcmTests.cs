@@ -6,7 +6,7 @@ using Xunit;
 namespace SchoolMaster.Tests
 {
     /// <summary>
-    /// J48 youth mode (FCM_Canvas, as CallFCM instantiates it in the main scene) and J50's
+    /// Youth mode (FCM_Canvas, as CallFCM instantiates it in the main scene) and the
     /// activation-code check: the limits and the check stay in force.
     /// </summary>
     public class FcmTests

@@ -14,7 +14,7 @@ using Xunit;
 namespace SchoolMaster.Tests
 {
     /// <summary>
-    /// Issue 6: the jobs that reach the game's server (J3, J10/J49, J11/J26) and the offline toast,
+    /// The jobs that reach the game's server (banned words, system panel, rankings) and the offline toast,
     /// with the server stand-in started as a process on a free loopback port. The word cache is
     /// read once per process (WordManager), so its jobs run the player as a process too.
     /// </summary>
@@ -124,7 +124,7 @@ namespace SchoolMaster.Tests
         }
 
         [Fact]
-        public void J3_TheBundledListServesAFirstRunOfflineAServedBannedWordIsRefusedAndCached()
+        public void TheBundledListServesAFirstRunOfflineAServedBannedWordIsRefusedAndCached()
         {
             string prefs = NewPrefs();
             string[] clean =
@@ -168,7 +168,7 @@ namespace SchoolMaster.Tests
         }
 
         [Fact]
-        public void J10_J49_SystemPanelShowsTheServedContactsVersionUpdateAndRecommendedGames()
+        public void SystemPanelShowsTheServedContactsVersionUpdateAndRecommendedGames()
         {
             using (var server = new Server())
             {
@@ -205,7 +205,7 @@ namespace SchoolMaster.Tests
         }
 
         [Fact]
-        public void J11_J26_RankingsShowTheSchoolsAndCollegesOfTwoSaveSlots()
+        public void RankingsShowTheSchoolsAndCollegesOfTwoSaveSlots()
         {
             using (var server = new Server())
             {

@@ -9,8 +9,8 @@ using Xunit;
 namespace SchoolMaster.Tests
 {
     /// <summary>
-    /// The event popups (issue 11, part B): monthly settlement (J43), random incidents (J44), patent
-    /// sale (J45), inspection warning and penalty (J46), notification view buttons (J47).
+    /// The event popups: monthly settlement, random incidents, patent sale, inspection warning and
+    /// penalty, notification view buttons.
     /// </summary>
     public class PopupTests
     {

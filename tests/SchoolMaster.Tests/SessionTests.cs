@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SchoolMaster.Tests
 {
-    /// <summary>Issue 9 (A): the session and the school overview, from the player's start.</summary>
+    /// <summary>The session and the school overview, from the player's start.</summary>
     public class SessionTests
     {
         const string Row = GameRun.Slots + "OnfileItem(Clone)";
@@ -63,7 +63,6 @@ namespace SchoolMaster.Tests
             return rows;
         }
 
-        // J1
         [Fact]
         public void ASavedSchoolContinuesWhereItStoppedAfterARestart()
         {
@@ -95,7 +94,6 @@ namespace SchoolMaster.Tests
             first.AssertNoExceptions();
         }
 
-        // J2
         [Fact]
         public void RestartingAnOccupiedSlotAsksFirstAndThenStartsItAfresh()
         {
@@ -131,7 +129,6 @@ namespace SchoolMaster.Tests
             other.AssertNoExceptions();
         }
 
-        // J3
         [Fact]
         public void ANameIsRefusedWhenEmptyWithAnEmojiOrLongerThanFourCharacters()
         {
@@ -157,7 +154,6 @@ namespace SchoolMaster.Tests
             run.AssertNoExceptions();
         }
 
-        // J4
         [Fact]
         public void TheTutorialLeadsToTheFirstCollegeAndThenStartsTheClock()
         {
@@ -193,7 +189,7 @@ namespace SchoolMaster.Tests
             run.AssertNoExceptions();
         }
 
-        // J1 and J4: a school stopped while its first college's bar fills ends the tutorial when continued
+        // A school stopped while its first college's bar fills ends the tutorial when continued
         [Fact]
         public void ASchoolStoppedDuringTheFirstBuildFinishesTheTutorialWhenContinued()
         {
@@ -210,7 +206,6 @@ namespace SchoolMaster.Tests
             Assert.DoesNotContain("Exception", run.Errors);
         }
 
-        // J5
         [Fact]
         public void TheDebugOverlayTogglesAndPrintsOnlyWhileOpen()
         {
@@ -226,7 +221,6 @@ namespace SchoolMaster.Tests
             run.AssertNoExceptions();
         }
 
-        // J6
         [Fact]
         public void TheTopBarShowsTheSchoolAndTheNextLevelsConditions()
         {
@@ -258,7 +252,7 @@ namespace SchoolMaster.Tests
             run.AssertNoExceptions();
         }
 
-        // J7 and the forecast it rests on: months left until ExpectCalcMonth times the monthly expense
+        // The forecast and what it rests on: months left until ExpectCalcMonth times the monthly expense
         [Fact]
         public void TheMoneyWarningShowsWhileMoneyIsBelowTheForecastToTheNewYear()
         {
@@ -290,7 +284,7 @@ namespace SchoolMaster.Tests
             run.AssertNoExceptions();
         }
 
-        // J8 and the sums it shows: upkeep without wages, the score as the sum of its parts
+        // The sums it shows: upkeep without wages, the score as the sum of its parts
         [Fact]
         public void TheDataCentreShowsEachTabAndTheScoreAddsUpFromItsParts()
         {
@@ -330,7 +324,7 @@ namespace SchoolMaster.Tests
             run.AssertNoExceptions();
         }
 
-        // J9 and the monthly sums: the sheet's cost rows add up to GetExpend, its income rows to GetIncome
+        // The monthly sums: the sheet's cost rows add up to GetExpend, its income rows to GetIncome
         [Fact]
         public void TheIncomeAndExpenseSheetAddsUpToTheMonthlySums()
         {
@@ -354,7 +348,6 @@ namespace SchoolMaster.Tests
             run.AssertNoExceptions();
         }
 
-        // J12
         [Fact]
         public void SoundSwitchesAreKeptForTheNextRun()
         {

@@ -9,8 +9,8 @@ namespace SchoolMaster.Tests
 {
     /// <summary>
     /// The school year as the player lives it: enrolment, admission, registration, graduation and the
-    /// term reviews through their popups on their days (J27–J31), and the jobs that run by
-    /// themselves (S1–S12).
+    /// term reviews through their popups on their days, and the jobs that run by
+    /// themselves.
     /// </summary>
     public class YearTests
     {
