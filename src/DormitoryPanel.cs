@@ -113,7 +113,7 @@ public class DormitoryPanel : FormControl
             }
             else
             {
-                nData.maxNumber = (int)maxNumber;
+                nData.maxNumber = maxNumber;
             }
             bool isCanUse = true;
             // An expansion in progress disables both buttons and shows the remaining days. The

@@ -88,9 +88,9 @@ public class TeacherXQPanel : FormControl
         
         // ShowTipPanel resets the slider and recalculates before the Yes button is bound to this
         // level.
-        ShowTipPanel((int)nLevel);
+        ShowTipPanel(nLevel);
 
-        tipPanel.transform.Find("YesBtn").GetComponent<itemBtn>().InitBtn(YesClick, (object)(int)nLevel);
+        tipPanel.transform.Find("YesBtn").GetComponent<itemBtn>().InitBtn(YesClick, nLevel);
     }
 
     public void ShowTipPanel(int nLevel)
@@ -141,11 +141,11 @@ public class TeacherXQPanel : FormControl
 
         TeacherLevel itemData = conf.TeacherLevels[slidereLevel];
         // Cost is wage × fire_cost × count. For example, wage 100, fire_cost 2 and 3 teachers
-        // gives 600. The int cast drops any fraction.
-        int nNeedMoney = (int)(itemData.wage * itemData.fire_cost * jcNumber);
+        // gives 600.
+        int nNeedMoney = itemData.wage * itemData.fire_cost * jcNumber;
         // fire_feel is negated for display, so a negative configured value shows as a positive
         // number.
-        int nNeedFeel = (int)(-itemData.fire_feel * jcNumber);
+        int nNeedFeel = -itemData.fire_feel * jcNumber;
 
         tipPanel.transform.Find("jyText").GetComponent<Text>().text = LanguageTool.Get(conf.GetShowDesc("payforDesc")) + DescribeTool.ValueAddUnit(nNeedMoney) + "  " + LanguageTool.Get(conf.GetShowDesc("TeacherFeelDesc")) + nNeedFeel;
     }
@@ -232,7 +232,7 @@ public class TeacherXQPanel : FormControl
         TeacherLevel nItem = conf.TeacherLevels[nData.Level];
         // The firing cost for one named teacher is wage × fire_cost for its level, checked against
         // current money before asking for confirmation.
-        int nNeedMoney = (int)(nData.Wage * nItem.fire_cost);
+        int nNeedMoney = nData.Wage * nItem.fire_cost;
         if (nNeedMoney <= nHasMoney)
         {
             string nBody = string.Format(LanguageTool.Get(conf.GetShowDesc("Error2Desc")), DescribeTool.ValueAddUnit(nNeedMoney));

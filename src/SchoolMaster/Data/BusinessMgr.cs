@@ -61,7 +61,7 @@ namespace SchoolMaster.Data
         {
             skind = kind;
             sname = name;
-            this.popular.Value = (float)popular;
+            this.popular.Value = popular;
             // Popular.Value already saved through OnValueChange, but the new kind and name are
             // written here.
             Save(false);

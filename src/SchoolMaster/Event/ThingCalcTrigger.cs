@@ -151,7 +151,7 @@ namespace SchoolMaster.Event
                             var datas = new List<CollegeData>();
                             foreach (var data in _main_info.CollegeMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value1_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value1_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -165,7 +165,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.CollegeMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value1_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value1_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -175,7 +175,7 @@ namespace SchoolMaster.Event
                         // A specific record that does not exist fails the condition rather than
                         // throwing.
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value1_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value1_IDType)conf.type3));
                     }
                 case ValueType.食堂:
                     //全部
@@ -187,7 +187,7 @@ namespace SchoolMaster.Event
                             var datas = new List<CanteenData>();
                             foreach (var data in _main_info.CanteenMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value2_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value2_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -199,7 +199,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.CanteenMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value2_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value2_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -207,7 +207,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.CanteenMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value2_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value2_IDType)conf.type3));
                     }
                 case ValueType.宿舍:
                     //全部
@@ -219,7 +219,7 @@ namespace SchoolMaster.Event
                             var datas = new List<DormtryData>();
                             foreach (var data in _main_info.DormtryMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value3_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value3_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -231,7 +231,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.DormtryMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value3_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value3_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -239,7 +239,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.DormtryMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value3_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value3_IDType)conf.type3));
                     }
                 case ValueType.图书馆:
                     //全部
@@ -256,7 +256,7 @@ namespace SchoolMaster.Event
                             var datas = new List<LibraryData>();
                             foreach (var data in _main_info.LibraryMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value4_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value4_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -268,7 +268,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.LibraryMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value4_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value4_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -276,7 +276,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.LibraryMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value4_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value4_IDType)conf.type3));
                     }
                 case ValueType.体育馆:
                     //全部
@@ -293,7 +293,7 @@ namespace SchoolMaster.Event
                             var datas = new List<StadiumData>();
                             foreach (var data in _main_info.StadiumMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value5_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value5_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -305,7 +305,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.StadiumMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value5_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value5_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -313,7 +313,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.StadiumMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value5_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value5_IDType)conf.type3));
                     }
                 case ValueType.服务:
                     //全部
@@ -325,7 +325,7 @@ namespace SchoolMaster.Event
                             var datas = new List<ServiceData>();
                             foreach (var data in _main_info.ServiceMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value6_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value6_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -337,7 +337,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.ServiceMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value6_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value6_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -345,7 +345,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.ServiceMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value6_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value6_IDType)conf.type3));
                     }
                 case ValueType.社团:
                     //全部
@@ -357,7 +357,7 @@ namespace SchoolMaster.Event
                             var datas = new List<AssociaData>();
                             foreach (var data in _main_info.AssociaMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value7_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value7_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -369,7 +369,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.AssociaMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value7_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value7_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -377,7 +377,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.AssociaMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value7_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value7_IDType)conf.type3));
                     }
                 case ValueType.后勤:
                     //全部
@@ -389,7 +389,7 @@ namespace SchoolMaster.Event
                             var datas = new List<LogistcData>();
                             foreach (var data in _main_info.LogistcMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value8_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value8_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -401,7 +401,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.LogistcMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value8_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value8_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -409,7 +409,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.LogistcMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value8_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value8_IDType)conf.type3));
                     }
                 case ValueType.合作:
                     //全部
@@ -421,7 +421,7 @@ namespace SchoolMaster.Event
                             var datas = new List<CooperaData>();
                             foreach (var data in _main_info.CooperaMgr.Datas.Values)
                             {
-                                if (CheckCond(conf, (long)data.CondValue((Value9_IDType)conf.type3)))
+                                if (CheckCond(conf, data.CondValue((Value9_IDType)conf.type3)))
                                 {
                                     datas.Add(data);
                                 }
@@ -433,7 +433,7 @@ namespace SchoolMaster.Event
                         //任意有效
                         foreach (var data in _main_info.CooperaMgr.Datas.Values)
                         {
-                            if (CheckCond(conf, (long)data.CondValue((Value9_IDType)conf.type3))) return true;
+                            if (CheckCond(conf, data.CondValue((Value9_IDType)conf.type3))) return true;
                         }
                         return false;
                     }
@@ -441,7 +441,7 @@ namespace SchoolMaster.Event
                     {
                         var data = _main_info.CooperaMgr.GetData(conf.type2);
                         if (data == null) return false;
-                        return CheckCond(conf, (long)data.CondValue((Value9_IDType)conf.type3));
+                        return CheckCond(conf, data.CondValue((Value9_IDType)conf.type3));
                     }
             }
             // Unknown facility types never pass, so an item whose config has a bad type1 is never
