@@ -112,7 +112,7 @@ namespace SchoolMaster.Data
         {
             ProjectItem conf = ConfManager.Instance.ProjectItem1s[ident];
             // Money still needed is rate times remaining points, rounded up, less what is
-            // reserved; never negative. Rate 2.5 with 10 points left and 20 reserved gives 5.
+            // reserved; never negative. Rate 2 with 10 points left and 15 reserved gives 5.
             long result = Mathf.CeilToInt(conf.rate * (conf.point - point)) - rest;
 
             return result < 0 ? 0 : result;
