@@ -436,15 +436,13 @@ namespace SchoolMaster.Data
                 CanteenData data1 = GetData(1);
                 CanteenData data2 = GetData(2);
                 // Both canteen 1 and canteen 2 must exist; a meal standard with no rate is skipped.
-                if (!conf.CanteenRates.ContainsKey(data1.Profit.Value))
-                    return;
-                CanteenRate rate1 = conf.CanteenRates[data1.Profit.Value];
-                CanteenLevel level2 = conf.CanteenLevels[data2.Ident][data2.Level];
-                // Canteen 2 gains daily popularity from canteen 1's meal standard, raised by
-                // popular_ratio in hundredths of a percent.
-                data2.Popular.Change(rate1.popular_point * (1 + level2.popular_ratio / 10000f));
                 if(conf.CanteenRates.ContainsKey(data1.Profit.Value))
                 {
+                    CanteenRate rate1 = conf.CanteenRates[data1.Profit.Value];
+                    CanteenLevel level2 = conf.CanteenLevels[data2.Ident][data2.Level];
+                    // Canteen 2 gains daily popularity from canteen 1's meal standard, raised by
+                    // popular_ratio in hundredths of a percent.
+                    data2.Popular.Change(rate1.popular_point * (1 + level2.popular_ratio / 10000f));
                     int person = root.CollegeMgr.GetStuCount() + root.CollegeMgr.GetTchCount();
                     float sum = data1.Popular.Intv + data2.Popular.Intv;
                     int add = person * rate1.profit;
