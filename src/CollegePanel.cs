@@ -201,9 +201,12 @@ public class CollegePanel : FormControl
                 CommonTool.IntToTime(int.Parse(temp["time"].ToString()), out year, out month, out day);
                 t.Find("timeT").GetComponent<Text>().text = string.Format(LanguageTool.Get(ConfManager.Instance.GetShowDesc("TimeDesc")), year, month, day);
                 t.Find("scoreT").GetComponent<Text>().text = LanguageTool.Get(ConfManager.Instance.GetShowDesc("scoreDesc")) + temp["score"].ToString();
-                // The server level is used directly as a key into CollegeLevels. Unlike InitUI, no
-                // 0-to-1 mapping is applied here.
+                // As in InitUI, level 0 is shown as level 1, the lowest key in CollegeLevels.
                 int lv = int.Parse(temp["level"].ToString());
+                if (lv == 0)
+                {
+                    lv = 1;
+                }
                 t.Find("levelT").GetComponent<Text>().text = ConfManager.Instance.CollegeLevels[lv].name;
             }
 

@@ -233,6 +233,15 @@ namespace SchoolMaster.Tests
                 Assert.Contains(rows + "phParent/Item/nameT: 红星大学-文学院", college);
                 Assert.Contains(rows + "phParent/Item[1]/nameT: 青山大学-文学院", college);
                 Assert.Equal(2, server.Requests("/app/save.php").Count(r => r.Contains("&kind=1&") && r.EndsWith("-> 200")));
+
+                // another player's college sent at level 0 is shown at level 1, as the college's own panel shows it
+                string sent = "plat_id=1&user_key=other-1&name=Baiyun&kind=1&time=0&level=0&score=999";
+                string token = SecretTool.Md5Encrypt(new string(sent.Reverse().ToArray()));
+                using (var web = new System.Net.Http.HttpClient()) { web.GetStringAsync(server.Address + "/app/save.php?" + sent + "&token=" + token).Wait(); }
+                college = run.Do("send " + UI + " HidAllPanel", "click GameControl/StagePanel/CollegeBtns/College10", "send " + UI + "/collegePanel ShowPHPanel",
+                                 "wait 1", "show " + UI + "/collegePanel/phPanel");
+                Assert.Contains(rows + "phParent/Item/levelT: " + ConfManager.Instance.CollegeLevels[1].name, college);
+                Assert.Contains(rows + "phParent/Item[2]/nameT: 青山大学-文学院", college);
                 run.AssertNoExceptions();
             }
         }
